@@ -1,0 +1,44 @@
+using System;
+using IXLANO.GALTAZO.Shipper.Globals.Models;
+using IXLANO.GALTAZO.Terminal.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace IXLANO.GALTAZO.Terminal.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class LoadingBaysPage : ContentPage
+    {
+        public LoadingBaysPage()
+        {
+            InitializeComponent();
+        }
+
+        private void ShippingOrderPicker_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            Picker picker = sender as Picker;
+            Shipment shipment = picker.SelectedItem as Shipment;
+
+            // SelectedItem is null when the selection is cleared, so no order page opens then.
+            if (shipment != null)
+                ((LoadingBaysViewModel)BindingContext).OpenOrderPageCommand.Execute(shipment.ID);
+        }
+
+        // Accelerator command from IXLANO-Terminal (ESP32) devices available
+        public LoadingBaysPage(int loadingBay)
+        {
+            // The view model is not yet bound here, so the default bay is chosen once the
+            // BindingContext arrives.
+            InitializeComponent();
+
+            // Wait until the bindings are complete
+            BookingsRoot.BindingContextChanged += (object s, EventArgs e) => {
+                // Default the selected loading bay
+                LoadingBay bayDetails = (BindingContext as LoadingBaysViewModel).TerminalLoadingBays.Find(m => m.ID == loadingBay);
+                // Find returns null when no bay has this ID, which leaves the picker with no
+                // selection.
+                StorageZonePicker.SelectedItem = bayDetails;
+            };
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using IXLANO.GALTAZO.Terminal.Models;
+using IXLANO.GALTAZO.Terminal.ViewModels;
+
+namespace IXLANO.GALTAZO.Terminal.Views.Popups
+{
+[global::Xamarin.Forms.Xaml.XamlCompilation(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
+public partial class DimensionsPopup : global::Xamarin.CommunityToolkit.UI.Views.Popup<global::IXLANO.GALTAZO.Terminal.Models.Dimensions> {
+	private ViewModels.DimensionsPopupViewModel m_ViewModel;
+	public DimensionsPopup(Dimensions dimensions)
+	{
+		InitializeComponent();
+		m_ViewModel = new DimensionsPopupViewModel();
+		m_ViewModel.Dimensions = dimensions;
+		m_ViewModel.SetUpValidations();
+		// Assigned last so the bindings find the validatables set up above.
+		BindingContext = m_ViewModel;
+	}
+	private void CloseButton_Clicked(object sender, EventArgs e)
+	{
+		// A null result means cancelled.
+		Dismiss(null);
+	}
+	private void SaveButton_Clicked(object sender, EventArgs e)
+	{
+		// On a failed check the popup stays open and the negative-value warning can show.
+		if(m_ViewModel.ValidateAndSave())
+		{
+			Dismiss(m_ViewModel.Dimensions);
+		}
+	}
+}
+}
