@@ -14,7 +14,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals.Models
         public string ProjectStatusName { get; set; }
         public ProjectCategory ProjectCategory { get; set; }
         public string ProjectCategoryName { get; set; }
-        public TransportType MainTransportType { get; set; }
+        public Globals.TransportType MainTransportType { get; set; }
         public string MainTransportTypeName { get; set; }
         public int TrafficLineID { get; set; }
         public string TrafficLineName { get; set; }
@@ -66,7 +66,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals.Models
             ProjectStatusName = string.Empty;
             ProjectCategory = ProjectCategory.Unknown;
             ProjectCategoryName = string.Empty;
-            MainTransportType = TransportType.Unknown;
+            MainTransportType = Globals.TransportType.Unknown;
             MainTransportTypeName = string.Empty;
             TrafficLineID = 0;
             TrafficLineName = string.Empty;

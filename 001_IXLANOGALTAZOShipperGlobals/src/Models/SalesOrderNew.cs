@@ -22,7 +22,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals.Models
         [DataMember]
         public int CreatedByPersonID { get; set; }
         [DataMember]
-        public TransportType TransportType { get; set; }
+        public Globals.TransportType TransportType { get; set; }
         [DataMember]
         public bool IsRequestPriceOffer { get; set; }
         [DataMember]
@@ -39,7 +39,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals.Models
             Reference = string.Empty;
             Instructions = string.Empty;
             ResponsibleTeamID = 1;
-            TransportType = TransportType.Road;
+            TransportType = Globals.TransportType.Road;
             IsRequestPriceOffer = false;
         }
     }
