@@ -26,7 +26,11 @@ namespace IXLANO.GALTAZO.Shipper.Globals
         /// <summary>
         /// Lost
         /// </summary>
-        Lost = 4
+        Lost = 4,
+        /// <summary>
+        /// New, just created at the terminal
+        /// </summary>
+        New = 5
 
     }
 }

@@ -8,5 +8,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals
         Unknown = 0, 
         Active = 1, 
         Disabled = 2,
+        /// <summary>Public ("Público"): open to every customer.</summary>
+        Publico = 3,
     }
 }

@@ -1,5 +1,6 @@
 using IXLANO.GALTAZO.Shipper.Globals;
 using IXLANO.GALTAZO.Shipper.Globals.Models;
+using TerminalStorageZone = IXLANO.GALTAZO.Shipper.Globals.Models.TerminalStorageZone;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using Xamarin.Essentials;
@@ -187,7 +188,7 @@ namespace IXLANO.GALTAZO.Terminal.Services
 		{
 			get
 			{
-				return (ScannerApplicationMode)Preferences.Get(ScannerApplicationModeKey, (int)ScannerApplicationMode.None);
+				return (ScannerApplicationMode)Preferences.Get(ScannerApplicationModeKey, (int)ScannerApplicationMode.Terminal);
 			}
 			set
 			{

@@ -1,5 +1,6 @@
 using IXLANO.GALTAZO.Shipper.Globals;
 using IXLANO.GALTAZO.Shipper.Globals.Models;
+using TerminalStorageZone = IXLANO.GALTAZO.Shipper.Globals.Models.TerminalStorageZone;
 using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;

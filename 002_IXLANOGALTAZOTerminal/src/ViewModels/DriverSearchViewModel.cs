@@ -6,7 +6,6 @@ using IXLANO.GALTAZO.Shipper.Globals;
 using IXLANO.GALTAZO.Shipper.Globals.Models;
 using IXLANO.GALTAZO.Terminal.Interfaces;
 using IXLANO.GALTAZO.Terminal.Models;
-using IXLANO.GALTAZO.Terminal.Models.API;
 using Xamarin.Forms;
 
 namespace IXLANO.GALTAZO.Terminal.ViewModels

@@ -5,7 +5,6 @@ using IXLANO.GALTAZO.Shipper.Globals;
 using IXLANO.GALTAZO.Shipper.Globals.Models;
 using IXLANO.GALTAZO.Terminal.Interfaces;
 using IXLANO.GALTAZO.Terminal.Models;
-using IXLANO.GALTAZO.Terminal.Models.API;
 using Xamarin.Forms;
 
 namespace IXLANO.GALTAZO.Terminal.ViewModels
@@ -123,11 +122,11 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 bool confirm = false;
                 // Only InProgress and Pending can lead to the scanner; Completed and any other
                 // status only show a message.
-                if(SelectedItem.TerminalTransactionStatus == IXLANO.GALTAZO.Shipper.Globals.TerminalTransactionStatus.InProgress)
+                if(SelectedItem.TerminalTransactionStatus == IXLANO.GALTAZO.Shipper.Globals.TerminalTransactionStatus.Open)
                 {
                     confirm = await Application.Current.MainPage.DisplayAlert("Confirm", $"Do you want to join an existing inventory transaction on zone:\n{zoneName} ?", "Yes", "No");
                 }
-                else if (SelectedItem.TerminalTransactionStatus == IXLANO.GALTAZO.Shipper.Globals.TerminalTransactionStatus.Pending)
+                else if (SelectedItem.TerminalTransactionStatus == IXLANO.GALTAZO.Shipper.Globals.TerminalTransactionStatus.Draft)
                 {
                     confirm = await Application.Current.MainPage.DisplayAlert("Confirm", $"Do you want to begin inventory transaction on zone:\n{zoneName} ?", "Yes", "No");
                 }

@@ -157,7 +157,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
                 // A missing or no-longer-active transaction ends the join before anything is
                 // loaded, so nothing can be scanned into it.
-                if (response == null || response.TerminalTransaction.TerminalTransactionStatus != TerminalTransactionStatus.Active)
+                if (response == null || response.TerminalTransaction.TerminalTransactionStatus != TerminalTransactionStatus.Open)
                 {
                     await Application.Current.MainPage.DisplayAlert("Error", "Transaction no longer active!", "OK");
 
@@ -217,7 +217,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
             TerminalTransaction terminalTransaction = await DataStore.GetTerminalTransactionAsync(m_TerminalTransaction.ID);
 
-            if (terminalTransaction == null || terminalTransaction.TerminalTransactionStatus != TerminalTransactionStatus.Active)
+            if (terminalTransaction == null || terminalTransaction.TerminalTransactionStatus != TerminalTransactionStatus.Open)
             {
                 await Application.Current.MainPage.DisplayAlert("Error", "Transaction no longer active!", "OK");
 
@@ -320,7 +320,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                     try {
 
                         TerminalTransactionProcessBarcodeResponse response = await DataStore.PostTerminalTransactionProcessBarcodeAsync(request);
-                        if (response == null || response.TerminalTransaction.TerminalTransactionStatus != TerminalTransactionStatus.Active)
+                        if (response == null || response.TerminalTransaction.TerminalTransactionStatus != TerminalTransactionStatus.Open)
                         {
                             await Application.Current.MainPage.DisplayAlert("Error", "Transaction no longer active!", "OK");
 
@@ -428,7 +428,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             // A transaction that is already closed is left without the confirm and reset steps.
             int Status = await DataStore.GetTerminalTransactionStatusAsync(m_TerminalTransaction.ID);
 
-            if (Status != (int)TerminalTransactionStatus.Active)
+            if (Status != (int)TerminalTransactionStatus.Open)
             {
                 await Shell.Current.Navigation.PopAsync();
 
@@ -550,7 +550,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
         {
             int Status = await DataStore.GetTerminalTransactionStatusAsync(m_TerminalTransaction.ID);
 
-            if (Status != (int)TerminalTransactionStatus.Active)
+            if (Status != (int)TerminalTransactionStatus.Open)
             {
                 await Application.Current.MainPage.DisplayAlert("Error", "Transaction no longer active!", "OK");
 
@@ -637,7 +637,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
         async void UploadAttachmentShowToast(TerminalTransactionScanLogEntryAttachment attachment)
         {
-            TerminalTransactionScanLogEntryAttachment result = await DataStore.PostTerminalTransactionScanLogAttachment(attachment);
+            TerminalTransactionScanLogEntryAttachmentCreateResponse result = await DataStore.PostTerminalTransactionScanLogAttachment(attachment);
 
             if (result.ID > 0)
             {

@@ -260,13 +260,13 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
                     // Unloading maps to an Arrival transaction and Loading maps to a Departure
                     // one; any other type is refused.
-                    if (param.ResourceAllocationType == ResourceAllocationType.Unloading)
+                    if (param.ResourceAllocationType == ResourceAllocationType.TerminalEntry)
                     {
-                        category = TerminalTransactionCategory.Arrival;
+                        category = TerminalTransactionCategory.TerminalEntry;
                     }
-                    else if (param.ResourceAllocationType == ResourceAllocationType.Loading)
+                    else if (param.ResourceAllocationType == ResourceAllocationType.TerminalDeparture)
                     {
-                        category = TerminalTransactionCategory.Departure;
+                        category = TerminalTransactionCategory.TerminalDeparture;
                     }
                     else
                     {
@@ -311,7 +311,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
             IsBusy = true;
             // Opens check-in with order 0 and commit mode on, for a departure that has no booking.
-            await Shell.Current.GoToAsync($"{nameof(TerminalCheckInPage)}?orderid=0&category={TerminalTransactionCategory.Departure}&commitmode={true}");
+            await Shell.Current.GoToAsync($"{nameof(TerminalCheckInPage)}?orderid=0&category={TerminalTransactionCategory.TerminalDeparture}&commitmode={true}");
             IsBusy = false;
         }
 

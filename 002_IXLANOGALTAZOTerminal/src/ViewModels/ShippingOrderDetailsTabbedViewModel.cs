@@ -229,7 +229,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
             // The route is, for example, "TerminalCheckInPage?orderid=0&category=Arrival", since
             // the enum value is formatted by its name.
-            await Shell.Current.GoToAsync(string.Format("{0}?orderid={1}&category={2}", nameof(TerminalCheckInPage), 0, TerminalTransactionCategory.Arrival));
+            await Shell.Current.GoToAsync(string.Format("{0}?orderid={1}&category={2}", nameof(TerminalCheckInPage), 0, TerminalTransactionCategory.TerminalEntry));
 
             IsBusy = false;            
         }

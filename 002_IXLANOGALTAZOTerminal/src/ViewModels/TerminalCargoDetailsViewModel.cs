@@ -157,7 +157,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
         private async void UploadAttachmentShowToast(CargoDocumentCreateRequest request)
         {
-            CargoDocumentCreatedResponse response = await DataStore.PostCreateCargoDocument(request);
+            DocumentCreateResponse response = await DataStore.PostCreateCargoDocument(request);
 
             // A DocumentID above zero counts as a completed upload.
             if (response.DocumentID>0)

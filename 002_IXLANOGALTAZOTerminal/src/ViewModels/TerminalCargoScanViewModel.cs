@@ -3,7 +3,6 @@ using IXLANO.GALTAZO.Terminal.Views;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Xamarin.CommunityToolkit.UI.Views.Options;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,5 +1,6 @@
 using IXLANO.GALTAZO.Shipper.Globals;
 using IXLANO.GALTAZO.Shipper.Globals.Models;
+using TerminalStorageZone = IXLANO.GALTAZO.Shipper.Globals.Models.TerminalStorageZone;
 using IXLANO.GALTAZO.Terminal.Interfaces;
 using IXLANO.GALTAZO.Terminal.Views;
 using Xamarin.Essentials;
@@ -207,7 +208,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             // act only while the ID is still 0, so each loads a transaction at most once per view
             // model.
             m_TerminalTransaction = new TerminalTransaction();
-            m_TransactionCommitMode = TerminalTransactionCommitMode.Manual;
+            m_TransactionCommitMode = TerminalTransactionCommitMode.Regular;
             m_ScannedBarcode = string.Empty;
             BarcodeBuffer = new ObservableCollection<TerminalTransactionScanLogEntry>();
             TerminalStorageZoneList = new ObservableCollection<TerminalStorageZone>();
@@ -348,7 +349,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                     // A zone scan commits only in a ShippingTransfer transaction that already has
                     // at least one entry in the buffer. Anywhere else the device vibrates and
                     // shows an error.
-                    if (m_TerminalTransaction.TerminalTransactionCategory == TerminalTransactionCategory.ShippingTransfer && this.BarcodeBuffer.Count() > 0)
+                    if (m_TerminalTransaction.TerminalTransactionCategory == TerminalTransactionCategory.TerminalZoneTransfer && this.BarcodeBuffer.Count() > 0)
                     {
                         if (IsResponsiblePerson)
                         {
@@ -726,7 +727,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
         /// </summary>
         private async void UploadAttachmentShowToast(TerminalTransactionScanLogEntryAttachment attachment)
         {
-            TerminalTransactionScanLogEntryAttachment Result = await DataStore.PostTerminalTransactionScanLogAttachment(attachment);
+            TerminalTransactionScanLogEntryAttachmentCreateResponse Result = await DataStore.PostTerminalTransactionScanLogAttachment(attachment);
             if (Result.ID > 0)
             {
                 DependencyService.Get<IMessageService>().ShortAlert("Upload Completed");

@@ -143,7 +143,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                         {
                             await Shell.Current.GoToAsync(
                                 $"{nameof(Views.TerminalCheckInPage)}?transactionid={SelectedItem.OpenTerminalTransactionID}" +
-                                $"&category={TerminalTransactionCategory.Departure}" +
+                                $"&category={TerminalTransactionCategory.TerminalDeparture}" +
                                 $"&commitmode={true}");
                         }
                         // The early return skips the reset at the end, so IsBusy and the selection
@@ -166,7 +166,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 {
                     // The order ID and category go to the check-in page as query parameters; no
                     // commit mode is passed on this path.
-                    await Shell.Current.GoToAsync($"{nameof(Views.TerminalCheckInPage)}?orderid={orderID}&category={TerminalTransactionCategory.Departure}");
+                    await Shell.Current.GoToAsync($"{nameof(Views.TerminalCheckInPage)}?orderid={orderID}&category={TerminalTransactionCategory.TerminalDeparture}");
                 }
                 // Clearing the selection lets the same row be picked again to reopen the prompt.
                 SelectedItem = null;
@@ -181,7 +181,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             IsBusy = true;
             // Order ID 0 asks the check-in page for a transaction not tied to any order, with
             // commit mode on.
-            await Shell.Current.GoToAsync($"{nameof(Views.TerminalCheckInPage)}?orderid=0&category={TerminalTransactionCategory.Departure}&commitmode={true}");
+            await Shell.Current.GoToAsync($"{nameof(Views.TerminalCheckInPage)}?orderid=0&category={TerminalTransactionCategory.TerminalDeparture}&commitmode={true}");
             IsBusy = false;
         }
 

@@ -136,7 +136,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 {
                     // No commit mode is passed here, unlike the departing screen's
                     // join-by-transaction path.
-                    await Shell.Current.GoToAsync($"{nameof(Views.TerminalCheckInPage)}?orderid={orderID}&category={TerminalTransactionCategory.Arrival}");
+                    await Shell.Current.GoToAsync($"{nameof(Views.TerminalCheckInPage)}?orderid={orderID}&category={TerminalTransactionCategory.TerminalEntry}");
                 }
                 // Clearing the selection lets the same row be tapped again.
                 SelectedItem = null;
@@ -173,7 +173,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             IsBusy = true;
             // Order ID 0 opens check-in without an order; unlike departures, no commit mode is
             // passed.
-            await Shell.Current.GoToAsync($"{nameof(Views.TerminalCheckInPage)}?orderid=0&category={TerminalTransactionCategory.Arrival}");
+            await Shell.Current.GoToAsync($"{nameof(Views.TerminalCheckInPage)}?orderid=0&category={TerminalTransactionCategory.TerminalEntry}");
             IsBusy = false;
         }
         async Task ExecuteOpenShippingOrderDetailsCommandAsync(int shippingOrderID)

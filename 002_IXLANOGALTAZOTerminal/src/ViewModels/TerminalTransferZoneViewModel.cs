@@ -1,5 +1,6 @@
 using IXLANO.GALTAZO.Shipper.Globals;
 using IXLANO.GALTAZO.Shipper.Globals.Models;
+using TerminalStorageZone = IXLANO.GALTAZO.Shipper.Globals.Models.TerminalStorageZone;
 using IXLANO.GALTAZO.Terminal.Interfaces;
 using System;
 using System.Collections.Generic;
@@ -210,7 +211,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 TerminalTransactionCreateRequest transCreateRequest = new TerminalTransactionCreateRequest()
                 {
                     TerminalID = App.GlobalState.CurrentTerminalID,
-                    TerminalTransactionCategory = TerminalTransactionCategory.CargoTransfer,
+                    TerminalTransactionCategory = TerminalTransactionCategory.TerminalZoneTransfer,
                     ResponsiblePersonID = 0,
                     Description = "Created in Terminal Application",
                     ShippingOrderID = 0

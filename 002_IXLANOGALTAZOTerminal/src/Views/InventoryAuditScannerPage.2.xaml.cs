@@ -1,16 +1,14 @@
-using IXLANO.GALTAZO.Shipper.Globals.Helpers;
 using IXLANO.GALTAZO.Shipper.Globals.Models;
 using IXLANO.GALTAZO.Terminal.ViewModels;
 using IXLANO.GALTAZO.Terminal.Views.Popups;
 using System.ComponentModel;
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace IXLANO.GALTAZO.Terminal.Views
 {
-    [QueryProperty(nameof(TerminalTransactionID), "transactionid")]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InventoryAuditScannerPage : ContentPage
     {
         private bool _isBusy;
@@ -23,13 +21,6 @@ namespace IXLANO.GALTAZO.Terminal.Views
         private Entry barcodeEntry;
         private CollectionView ScanLogCollectionView;
 
-        public InventoryAuditScannerPage()
-        {
-            InitializeComponent();
-            this.BindingContext = new InventoryAuditViewModel();
-        }
-        public int TerminalTransactionID { get; set; }
-
         /// <summary>
         /// Builds the whole layout in code. Rows 0–2 and 4 size to their content, and row 3 takes
         /// the remaining height for the scan log.
@@ -37,6 +28,9 @@ namespace IXLANO.GALTAZO.Terminal.Views
         private void InitializeComponent()
         {
             AuditScannerRoot = this;
+            INameScope nameScope = NameScope.GetNameScope(this) ?? new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("AuditScannerRoot", this);
 
             Resources = new ResourceDictionary
             {
@@ -58,7 +52,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
             {
                 IconImageSource = new FontImageSource
                 {
-                    FontFamily = (string)Application.Current.Resources["FontAwesomeSolid"],
+                    FontFamily = Application.Current.Resources["FontAwesomeSolid"] as OnPlatform<string>,
                     Glyph = "\uF067",
                     Size = 20
                 }
@@ -233,8 +227,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
                 Application.Current.Resources["BackgroundColorLight"],
                 Application.Current.Resources["BackgroundColorDark"]);
             ScanLogCollectionView.SetBinding(ItemsView.ItemsSourceProperty, "BarcodeBuffer");
-            ScanLogItemTemplate itemTemplate = new ScanLogItemTemplate { root = this };
-            ScanLogCollectionView.ItemTemplate = new DataTemplate(itemTemplate.LoadDataTemplate);
+            ScanLogCollectionView.ItemTemplate = new DataTemplate(LoadScanLogItemTemplate);
 
             StackLayout emptyLayout = new StackLayout
             {
@@ -291,64 +284,6 @@ namespace IXLANO.GALTAZO.Terminal.Views
             outerGrid.Children.Add(contentGrid);
             rootLayout.Children.Add(outerGrid);
             Content = rootLayout;
-        }
-
-        protected override void OnDisappearing()
-        {
-            base.OnDisappearing();
-            ((InventoryAuditViewModel)this.BindingContext).CancelInventoryAsync();
-        }
-        protected override void OnAppearing()
-        {
-            // Clears the guard each time the page appears, so a stale flag can never block barcode
-            // entry.
-            _isBusy = false;
-            InventoryAuditViewModel vm = (InventoryAuditViewModel)BindingContext;
-            // A missing or non-positive transaction id means there is no log to load, so the page
-            // only marks itself loaded.
-            if (TerminalTransactionID <= 0)
-            {
-                vm.Progress.SetStatus(StatusCode.Loaded);
-                return;
-            }
-            vm.FillScanLog(TerminalTransactionID);
-            vm.RefreshOrdersCommand.Execute(null);
-            vm.Progress.SetStatus(StatusCode.Loaded);
-        }
-
-
-        public void BarcodeEntry_Completed(object sender, System.EventArgs e)
-        {
-            if (_isBusy)
-            {
-                return;
-            }
-
-            // The flag is released once the processing task has started, not when it finishes. It
-            // only stops re-entry while the call is being made.
-            _isBusy = true;
-            InventoryAuditViewModel vm = (InventoryAuditViewModel)BindingContext;
-
-            vm.ProcessBarcodeAsync().FireAndForgetSafeAsync();
-
-            // Hide the keyboard
-            barcodeEntry.Unfocus();
-
-            _isBusy = false;
-        }
-
-        private async void ShowCommitPageDialog(object sender, System.EventArgs e)
-        {
-            InventoryAuditViewModel vm = (InventoryAuditViewModel)BindingContext;
-            // An empty check is cancelled instead of opening the commit page.
-            if (vm.ScanLogCount > 0)
-            {
-                await Navigation.PushModalAsync(new InventoryCommitPage() { InventoryAudit = vm.InventoryAudit });
-            }
-            else
-            {
-                await vm.CancelInventoryAsync();
-            }            
         }
     }
 }

@@ -4,8 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace IXLANO.GALTAZO.Terminal.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [QueryProperty(nameof(TerminalTransactionID), "transactionid")]
     public partial class InventoryAuditScannerPage : ContentPage
     {
         /// <summary>
@@ -28,7 +26,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
             // page's view model; each row's own BindingContext is the scan log entry. If the name
             // is not found the source is null and those commands stay unbound.
             var auditScannerRoot = this.FindByName<object>("AuditScannerRoot");
-            var iconFont = FindStaticResource("FontAwesomeSolid") as string;
+            string iconFont = FindStaticResource("FontAwesomeSolid") as OnPlatform<string>;
 
             var swipeView = new SwipeView();
             var swipeItems = new SwipeItems { Mode = SwipeMode.Reveal };

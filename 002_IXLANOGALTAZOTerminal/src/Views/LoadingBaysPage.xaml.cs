@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using IXLANO.GALTAZO.Shipper.Globals.Models;
 using IXLANO.GALTAZO.Terminal.ViewModels;
 using Xamarin.Forms;
@@ -17,11 +18,11 @@ namespace IXLANO.GALTAZO.Terminal.Views
         private void ShippingOrderPicker_SelectedIndexChanged(object sender, EventArgs e)
         {
             Picker picker = sender as Picker;
-            Shipment shipment = picker.SelectedItem as Shipment;
+            ShippingOrderInfo shipment = picker.SelectedItem as ShippingOrderInfo;
 
             // SelectedItem is null when the selection is cleared, so no order page opens then.
             if (shipment != null)
-                ((LoadingBaysViewModel)BindingContext).OpenOrderPageCommand.Execute(shipment.ID);
+                ((LoadingBaysViewModel)BindingContext).ShippingOrderSelectedCommand.Execute(shipment.ID);
         }
 
         // Accelerator command from IXLANO-Terminal (ESP32) devices available
@@ -34,7 +35,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
             // Wait until the bindings are complete
             BookingsRoot.BindingContextChanged += (object s, EventArgs e) => {
                 // Default the selected loading bay
-                LoadingBay bayDetails = (BindingContext as LoadingBaysViewModel).TerminalLoadingBays.Find(m => m.ID == loadingBay);
+                TerminalLoadingBay bayDetails = (BindingContext as LoadingBaysViewModel).TerminalLoadingBays.FirstOrDefault(m => m.ID == loadingBay);
                 // Find returns null when no bay has this ID, which leaves the picker with no
                 // selection.
                 StorageZonePicker.SelectedItem = bayDetails;

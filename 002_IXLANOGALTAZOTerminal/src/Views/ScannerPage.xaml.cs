@@ -1,4 +1,3 @@
-using IXLANO.GALTAZO.Shipper.Globals.Entities;
 using IXLANO.GALTAZO.Terminal.ViewModels;
 using System;
 

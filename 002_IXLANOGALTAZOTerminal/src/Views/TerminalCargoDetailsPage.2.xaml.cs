@@ -279,8 +279,7 @@ namespace IXLANO.GALTAZO.Terminal.Views {
 
             var historyStack = new StackLayout();
             historyStack.SetBinding(BindableLayout.ItemsSourceProperty, new Binding("History"));
-            var historyItemTemplate = new HistoryItemTemplate { root = this };
-            BindableLayout.SetItemTemplate(historyStack, new DataTemplate(historyItemTemplate.LoadDataTemplate));
+            BindableLayout.SetItemTemplate(historyStack, new DataTemplate(LoadTransactionTemplate));
             rootStack.Children.Add(historyStack);
 
             rootStack.Children.Add(new Label {

@@ -1,4 +1,3 @@
-using IXLANO.GALTAZO.Shipper.Globals.Helpers;
 using IXLANO.GALTAZO.Terminal.Interfaces;
 using IXLANO.GALTAZO.Terminal.Models;
 using IXLANO.GALTAZO.Terminal.ViewModels;

@@ -3,11 +3,6 @@ using Xamarin.Forms;
 
 namespace IXLANO.GALTAZO.Terminal.Views
 {
-    [QueryProperty(nameof(OrderId), "orderid")]
-    [QueryProperty(nameof(TransactionCategory), "category")]
-    [QueryProperty(nameof(IsGenerateDepartureShippingOrderCommitMode), "commitmode")]
-    [QueryProperty(nameof(TransactionID), "transactionid")]
-    [QueryProperty(nameof(ResourceID), "resourceid")]
     public partial class TerminalCheckInPage : ContentPage
     {
         private TerminalCheckInPage root;
@@ -15,15 +10,6 @@ namespace IXLANO.GALTAZO.Terminal.Views
         private Entry barcodeEntry;
         private CollectionView ScanLogCollectionView;
         private Picker StorageZonePicker;
-
-        /// <summary>
-        /// Query properties arrive after construction, so the layout binds to them rather than
-        /// reading them here.
-        /// </summary>
-        public TerminalCheckInPage()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Throws if the key is absent from the application resources.
@@ -60,7 +46,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
                 { "AllTrueMultiConverter", new AllTrueMultiConverter() }
             };
 
-            SetBinding(Page.TitleProperty, "Title");
+            this.SetBinding(Page.TitleProperty, "Title");
             Shell.SetNavBarIsVisible(this, true);
             Shell.SetTabBarIsVisible(this, false);
 
@@ -213,7 +199,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
             ScanLogCollectionView.SetAppThemeColor(VisualElement.BackgroundColorProperty,
                 GetResourceColor("BackgroundColorLight"), GetResourceColor("BackgroundColorDark"));
             ScanLogCollectionView.SetBinding(ItemsView.ItemsSourceProperty, "BarcodeBuffer");
-            ScanLogCollectionView.ItemTemplate = new DataTemplate(LoadDataTemplate);
+            ScanLogCollectionView.ItemTemplate = new DataTemplate(LoadScanLogItemTemplate);
 
             var emptyViewLayout = new StackLayout
             {

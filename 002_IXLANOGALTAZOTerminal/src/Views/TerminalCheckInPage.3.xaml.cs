@@ -1,9 +1,3 @@
-using IXLANO.SmartParcel.Terminal.DataQueryLanguage;
-using IXLANO.GALTAZO.ApplicationServices;
-using IXLANO.GALTAZO.ApplicationServices.DataQueryLanguage;
-using IXLANO.GALTAZO.Globals;
-using IXLANO.GALTAZO.Shared;
-using IXLANO.GALTAZO.Shared.Models;
 using IXLANO.GALTAZO.Terminal.Models;
 using System;
 using Xamarin.Forms;
@@ -11,12 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace IXLANO.GALTAZO.Terminal.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [QueryProperty(nameof(OrderId), "orderid")]
-    [QueryProperty(nameof(TransactionCategory), "category")]
-    [QueryProperty(nameof(IsGenerateDepartureShippingOrderCommitMode), "commitmode")]
-    [QueryProperty(nameof(TransactionID), "transactionid")]
-    [QueryProperty(nameof(ResourceID), "resourceid")]
     public partial class TerminalCheckInPage : ContentPage
     {
         #region ItemTemplate
@@ -41,7 +29,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
         {
             // These direct casts throw InvalidCastException if a resource under the key holds
             // another type.
-            string iconFont = (string)FindTemplateResource("FontAwesomeSolid");
+            string iconFont = FindTemplateResource("FontAwesomeSolid") as OnPlatform<string>;
             Color primary = (Color)FindTemplateResource("Primary");
 
             // Swipe actions: remove and edit

@@ -100,13 +100,13 @@ namespace IXLANO.GALTAZO.Terminal.Views
 
             //Setup depending on TransactionCategory
             //Check In
-            if (m_ViewModel.TransactionCategory == TerminalTransactionCategory.CheckIn)
+            if (m_ViewModel.TransactionCategory == TerminalTransactionCategory.TerminalEntry)
             {
                 m_ViewModel.CommitButtonText = "Check In";
                 m_ViewModel.IsNewCargoButtonVisible = true;
             }
             //Checkout
-            else if (m_ViewModel.TransactionCategory == TerminalTransactionCategory.CheckOut)
+            else if (m_ViewModel.TransactionCategory == TerminalTransactionCategory.TerminalDeparture)
             {
                 m_ViewModel.CommitButtonText = "Check Out";
             }
@@ -116,7 +116,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
             if(ToolbarItems.Count == 0)
             {
                 //Create cargo
-                if (m_ViewModel.TransactionCategory == TerminalTransactionCategory.CheckIn)
+                if (m_ViewModel.TransactionCategory == TerminalTransactionCategory.TerminalEntry)
                 {
                     var createNewCargoToolbarItem = new ToolbarItem
                     {
@@ -151,7 +151,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
             // already has.
             if (IsGenerateDepartureShippingOrderCommitMode == true)
             {
-                m_ViewModel.TransactionCommitMode = TerminalTransactionCommitMode.CLOSE_GENERATE_DEPARTURE_SHIPPING_ORDER;
+                m_ViewModel.TransactionCommitMode = TerminalTransactionCommitMode.GenerateTerminalDepartureShippingOrder;
             }
 
             //Existing Transaction
@@ -333,7 +333,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
                         // The mode is read from the transaction returned by the view model, not
                         // from the query value. After a commit in this mode the next step is
                         // driver search, not the root page.
-                        if (m_ViewModel.TerminalTransaction.TerminalTransactionCommitMode == TerminalTransactionCommitMode.CLOSE_GENERATE_DEPARTURE_SHIPPING_ORDER)
+                        if (m_ViewModel.TerminalTransaction.TerminalTransactionCommitMode == TerminalTransactionCommitMode.GenerateTerminalDepartureShippingOrder)
                         {
                             await m_ViewModel.NavigateToDriverSearch();
                         }

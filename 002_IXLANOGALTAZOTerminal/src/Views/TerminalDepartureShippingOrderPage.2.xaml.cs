@@ -5,6 +5,9 @@ using Xamarin.Forms.Internals;
 
 namespace IXLANO.GALTAZO.Terminal.Views {
     public partial class TerminalDepartureShippingOrderPage : ContentPage {
+        private TerminalDepartureShippingOrderPage DepartureRoot;
+        private CollectionView OrdersCollectionView;
+
         /// <summary>
         /// Builds the page in code; the error flag hides the warning and disables the departure
         /// button together.
@@ -78,11 +81,7 @@ namespace IXLANO.GALTAZO.Terminal.Views {
             ordersLayout.VerticalItemSpacing = 15;
             ordersCollectionView.ItemsLayout = ordersLayout;
 
-            var templateLoader = new OrderTemplateLoader {
-                parentValues = new object[] { orderTemplate, ordersCollectionView, ordersRefreshView, rootLayout, this },
-                root = this
-            };
-            ((IDataTemplate)orderTemplate).LoadTemplate = templateLoader.LoadDataTemplate;
+            ((IDataTemplate)orderTemplate).LoadTemplate = LoadShippingOrderTemplate;
             ordersCollectionView.ItemTemplate = orderTemplate;
 
             emptyLabel.Text = "No departing shipping orders";

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace IXLANO.GALTAZO.Terminal.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TerminalDepartureShippingOrderPage : ContentPage
     {
         /// <summary>
@@ -67,7 +66,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
             var listButton = new Button
             {
                 Text = "\uF00B",
-                FontFamily = (string)FindResource("FontAwesomeSolid"),
+                FontFamily = FindResource("FontAwesomeSolid") as OnPlatform<string>,
                 FontSize = 30,
                 TextColor = (Color)FindResource("Primary"),
                 WidthRequest = 60,
@@ -128,7 +127,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
 
             var statusLabel = new Label
             {
-                FontFamily = (string)FindResource("FontAwesomeSolid"),
+                FontFamily = FindResource("FontAwesomeSolid") as OnPlatform<string>,
                 Padding = new Thickness(4),
                 Margin = new Thickness(4, 0, 0, 0)
             };

@@ -1,10 +1,10 @@
 using IXLANO.GALTAZO.Terminal.Converters;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace IXLANO.GALTAZO.Terminal.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TerminalEntryShippingOrderPage : ContentPage
     {
         /// <summary>
@@ -12,11 +12,6 @@ namespace IXLANO.GALTAZO.Terminal.Views
         /// </summary>
         private TerminalEntryShippingOrderPage EntryRoot;
         private CollectionView OrdersCollectionView;
-
-        public TerminalEntryShippingOrderPage()
-        {
-            InitializeComponent();
-        }
 
         private static object FindApplicationResource(string key)
         {
@@ -30,6 +25,9 @@ namespace IXLANO.GALTAZO.Terminal.Views
         private void InitializeComponent()
         {
             EntryRoot = this;
+            INameScope nameScope = NameScope.GetNameScope(this) ?? new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("EntryRoot", this);
 
             var resources = new ResourceDictionary();
             Resources = resources;
@@ -81,7 +79,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
             {
                 VerticalItemSpacing = 15
             };
-            OrdersCollectionView.ItemTemplate = new DataTemplate(LoadOrderItemTemplate);
+            OrdersCollectionView.ItemTemplate = new DataTemplate(LoadDataTemplate);
 
             var emptyView = new StackLayout();
             emptyView.Children.Add(new Label

@@ -32,7 +32,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
                                     // This is a FontAwesome glyph, so it renders only with the
                                     // FontAwesomeSolid family set below.
                                     Text = "\uF00B",
-                                    FontFamily = (string)Application.Current.Resources["FontAwesomeSolid"],
+                                    FontFamily = Application.Current.Resources["FontAwesomeSolid"] as OnPlatform<string>,
                                     FontSize = 30,
                                     TextColor = (Color)Application.Current.Resources["Primary"],
                                     WidthRequest = 60,
@@ -69,7 +69,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
 
             var statusLabel = new Label
             {
-                FontFamily = (string)Application.Current.Resources["FontAwesomeSolid"],
+                FontFamily = Application.Current.Resources["FontAwesomeSolid"] as OnPlatform<string>,
                 Padding = 4,
                 Margin = new Thickness(4, 0, 0, 0),
             };

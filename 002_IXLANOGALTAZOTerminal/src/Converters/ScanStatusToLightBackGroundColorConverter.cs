@@ -1,0 +1,37 @@
+using IXLANO.GALTAZO.Shipper.Globals;
+using System;
+using System.Globalization;
+using Xamarin.Forms;
+
+namespace IXLANO.GALTAZO.Terminal.Converters
+{
+    /// <summary>
+    /// Light tint of the same scan match colours, for text cells: not matched red, partly matched
+    /// orange, matched green, not yet evaluated uncoloured.
+    /// </summary>
+    public class ScanStatusToLightBackGroundColorConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if (value is ScanMatchStatus status)
+            {
+                switch (status)
+                {
+                    case ScanMatchStatus.NotMatched:
+                        return Color.MistyRose;
+                    case ScanMatchStatus.PartialMatch:
+                        return Color.Moccasin;
+                    case ScanMatchStatus.Matched:
+                        return Color.Honeydew;
+                }
+            }
+
+            return Color.Transparent;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

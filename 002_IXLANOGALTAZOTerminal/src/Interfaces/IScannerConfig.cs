@@ -1,0 +1,9 @@
+namespace IXLANO.GALTAZO.Terminal.Interfaces
+{
+    /// <summary>
+    /// Marker for a reader-specific configuration handed to IScanner.SetConfig.
+    /// </summary>
+    public interface IScannerConfig
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace IXLANO.GALTAZO.Terminal.Models
+{
+    /// <summary>
+    /// An entry of the data store's local barcode buffer.
+    /// </summary>
+    public class ScanLogEntry
+    {
+        public string Barcode { get; set; }
+    }
+}

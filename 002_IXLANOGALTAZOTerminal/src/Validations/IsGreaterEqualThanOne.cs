@@ -1,0 +1,15 @@
+namespace IXLANO.GALTAZO.Terminal.Validations
+{
+    /// <summary>
+    /// Fails when the value is empty, not a number or less than 1.
+    /// </summary>
+    public class IsGreaterEqualThanOne<T> : IValidationRule<T>
+    {
+        public string ValidationMessage { get; set; }
+
+        public bool Check(T value)
+        {
+            return NumberRule.TryGetNumber(value, out double number) && number >= 1;
+        }
+    }
+}
