@@ -36,7 +36,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
             {
                 { "InvertedToBooleanConverter", new Converters.InvertedToBooleanConverter() },
                 { "ToBooleanConverter", new Converters.ToBooleanConverter() },
-                { "IntToBoolConverter", new Converters.ToBooleanConverter() },
+                { "IntToBoolConverter", new Converters.IntToBoolConverter() },
                 { "DateTimeConverter", new Converters.DateTimeConverter() }
             };
 

@@ -10,9 +10,27 @@ namespace IXLANO.GALTAZO.Terminal.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LoadingBaysPage : ContentPage
     {
+        LoadingBaysViewModel m_ViewModel;
+
         public LoadingBaysPage()
         {
             InitializeComponent();
+
+            m_ViewModel = new LoadingBaysViewModel();
+            // The view model fills and opens this hidden picker when a booking has more than one
+            // shipping order.
+            m_ViewModel.ShippingOrderPicker = ShippingOrderPicker;
+            BindingContext = m_ViewModel;
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            // Rechecked on every appearance, so a terminal chosen in Settings reloads its bays and
+            // bookings here.
+            m_ViewModel.CheckTerminal();
+            m_ViewModel.LoadDataCommand.Execute(null);
         }
 
         private void ShippingOrderPicker_SelectedIndexChanged(object sender, EventArgs e)
@@ -40,6 +58,10 @@ namespace IXLANO.GALTAZO.Terminal.Views
                 // selection.
                 StorageZonePicker.SelectedItem = bayDetails;
             };
+
+            m_ViewModel = new LoadingBaysViewModel();
+            m_ViewModel.ShippingOrderPicker = ShippingOrderPicker;
+            BindingContext = m_ViewModel;
         }
     }
 }

@@ -70,12 +70,12 @@ namespace IXLANO.GALTAZO.Terminal.Views {
             errorLabel.GestureRecognizers.Add(settingsTap);
             rootLayout.Children.Add(errorLabel);
 
-            ordersRefreshView.SetBinding(RefreshView.IsRefreshingProperty, new Binding("IsRefreshing", BindingMode.TwoWay));
+            ordersRefreshView.SetBinding(RefreshView.IsRefreshingProperty, new Binding("IsRefreshing", BindingMode.OneWay));
             ordersRefreshView.SetBinding(RefreshView.CommandProperty, new Binding("RefreshOrdersCommand"));
 
             ordersCollectionView.SetBinding(ItemsView.ItemsSourceProperty, new Binding("Orders"));
             ordersCollectionView.SetBinding(SelectableItemsView.SelectionChangedCommandProperty, new Binding("OpenScannerCommand"));
-            ordersCollectionView.SetBinding(SelectableItemsView.SelectedItemProperty, new Binding("SelectedItem", BindingMode.OneWay));
+            ordersCollectionView.SetBinding(SelectableItemsView.SelectedItemProperty, new Binding("SelectedItem", BindingMode.TwoWay));
             ordersCollectionView.SelectionMode = SelectionMode.Single;
             ordersCollectionView.VerticalOptions = LayoutOptions.FillAndExpand;
             ordersLayout.VerticalItemSpacing = 15;

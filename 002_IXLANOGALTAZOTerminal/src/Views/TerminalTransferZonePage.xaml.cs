@@ -78,7 +78,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
                 // Resetting the index raises SelectedIndexChanged again. isBusy is still true at
                 // that point, so that second event returns at once instead of asking for a second
                 // transfer.
-                StorageZonePicker.SelectedIndex = 0;
+                StorageZonePicker.SelectedIndex = -1;
                 isBusy = false;
             };
 
