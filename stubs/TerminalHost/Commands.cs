@@ -81,6 +81,11 @@ namespace TerminalHost
                 case "back":
                     if (m_Asleep)
                         return "the app is in the background";
+                    if (Essentials.StandIn.IsCameraOpen)
+                    {
+                        Essentials.StandIn.TakePhoto(null);
+                        return "back: camera cancelled";
+                    }
                     return Back();
                 case "answer":
                     if (m_Dialogs.Count == 0)
@@ -94,6 +99,8 @@ namespace TerminalHost
 
             if (m_Asleep)
                 return "the app is in the background: 'resume' first";
+            if (Essentials.StandIn.IsCameraOpen && verb != "wait")
+                return "the camera is open: 'photo FILE' takes the picture, 'photo' or 'back' cancels";
             if (m_Dialogs.Count > 0 && !(verb == "pick" && m_Dialogs[m_Dialogs.Count - 1] is PickerDialog))
                 return "a dialog is open: 'answer' it or press 'back'";
 

@@ -70,6 +70,8 @@ namespace TerminalHost
 
             foreach (var dialog in m_Dialogs)
                 dialog.Describe(lines);
+            if (Xamarin.Essentials.StandIn.IsCameraOpen)
+                lines.Add("(the camera is open: 'photo FILE' takes the picture, 'photo' or 'back' cancels)");
             return string.Join(Environment.NewLine, lines) + Environment.NewLine;
         }
 
@@ -107,7 +109,7 @@ namespace TerminalHost
                 if (titleView != null)
                     Walk(titleView, lines, "");
             }
-            var toolbar = page.ToolbarItems.Select(t => $"[{AddTarget("toolbar", t)}] {(string.IsNullOrEmpty(t.Text) ? "(icon)" : t.Text)}{(t.IsEnabled ? "" : " (disabled)")}").ToList();
+            var toolbar = page.ToolbarItems.Select(t => $"[{AddTarget("toolbar", t)}] {ToolbarText(t)}{(t.IsEnabled ? "" : " (disabled)")}").ToList();
             if (toolbar.Count > 0)
                 lines.Add("toolbar: " + string.Join("  ", toolbar));
 
@@ -147,7 +149,7 @@ namespace TerminalHost
                         return;
                     }
                 case Button button:
-                    lines.Add(indent + $"[{AddTarget("button", button)}] <{button.Text}>" + Disabled(button));
+                    lines.Add(indent + $"[{AddTarget("button", button)}] <{OneLine(button.Text)}>" + Disabled(button));
                     return;
                 case ImageButton imageButton:
                     lines.Add(indent + $"[{AddTarget("button", imageButton)}] <image button>" + Disabled(imageButton));
@@ -208,8 +210,14 @@ namespace TerminalHost
                             lines.Add(indent + $"[{AddTarget("swipe", swipe)}] swipe: " + string.Join("  ", swipeItems.Select((s, i) => (i + 1) + ")" + SwipeText(s))));
                         return;
                     }
-                case BoxView _:
-                    return;
+                case BoxView box:
+                    {
+                        // A plain box is decoration; one with a tap recognizer is a touch area.
+                        int tap = TapTarget(box);
+                        if (tap > 0)
+                            lines.Add(indent + Prefix(tap) + "(area)");
+                        return;
+                    }
                 case View view:
                     RenderContainer(view, lines, indent);
                     return;
@@ -268,7 +276,11 @@ namespace TerminalHost
             lines.Add(indent + $"[{number}] list, {items.Count} rows (selection {mode})");
             RenderHeader(structured?.Header, structured?.HeaderTemplate, lines, indent + RowIndent);
             if (items.Count == 0)
+            {
+                if (itemsView.EmptyView is View empty && empty.Parent == null)
+                    itemsView.AddLogicalChild(empty);
                 RenderHeader(itemsView.EmptyView, itemsView.EmptyViewTemplate, lines, indent + RowIndent);
+            }
             for (int i = 0; i < rows.Count && i < MaxRows; i++)
             {
                 bool selected = itemsView is SelectableItemsView s
@@ -413,8 +425,9 @@ namespace TerminalHost
         {
             if (item is SwipeItem menu)
                 return menu.Text;
-            var texts = Descendants(item as Element).OfType<Label>().Where(l => l.IsVisible)
-                .Select(l => OneLine(l.FormattedText != null ? l.FormattedText.ToString() : l.Text)).Where(t => !string.IsNullOrWhiteSpace(t));
+            var texts = Descendants(item as Element).OfType<View>().Where(v => v.IsVisible)
+                .Select(v => v is Label l ? (l.FormattedText != null ? l.FormattedText.ToString() : l.Text) : (v as Button)?.Text)
+                .Select(t => OneLine(t).Replace(" / ", " ").Trim()).Where(t => t.Length > 0);
             string text = string.Join(" ", texts);
             return text.Length > 0 ? text : "(view)";
         }
@@ -424,11 +437,36 @@ namespace TerminalHost
             return view.GestureRecognizers.OfType<TapGestureRecognizer>().Any() ? AddTarget("tap", view) : 0;
         }
 
+        static string ToolbarText(ToolbarItem item)
+        {
+            if (!string.IsNullOrEmpty(item.Text))
+                return OneLine(item.Text);
+            return item.IconImageSource is FontImageSource font ? OneLine(font.Glyph) : "(icon)";
+        }
+
         static string Prefix(int number) => number > 0 ? $"[{number}] " : "";
 
         static string Disabled(VisualElement element) => element.IsEnabled ? "" : " (disabled)";
 
-        static string OneLine(string text) => (text ?? "").Replace("\r", "").Replace("\n", " / ");
+        /// <summary>The Font Awesome glyphs the app uses, by name (the font draws them on a device).</summary>
+        static readonly Dictionary<char, string> s_Glyphs = new Dictionary<char, string>
+        {
+            ['\uF067'] = "plus", ['\uF00B'] = "list", ['\uF1F8'] = "trash", ['\uF044'] = "edit",
+            ['\uF030'] = "camera", ['\uF362'] = "exchange", ['\uF111'] = "circle", ['\uF144'] = "play-circle"
+        };
+
+        static string OneLine(string text)
+        {
+            var line = new System.Text.StringBuilder();
+            foreach (char c in (text ?? "").Replace("\r", "").Replace("\n", " / "))
+            {
+                if (c >= '\uE000' && c <= '\uF8FF')
+                    line.Append("(icon " + (s_Glyphs.TryGetValue(c, out string name) ? name : ((int)c).ToString("x4")) + ")");
+                else
+                    line.Append(c);
+            }
+            return line.ToString();
+        }
 
         static string TextOf(string text, bool password) => "\"" + (password ? new string('*', (text ?? "").Length) : OneLine(text)) + "\"";
 
