@@ -1,23 +1,10 @@
-using System;
-using System.Globalization;
-using Xamarin.Forms;
-
 namespace IXLANO.GALTAZO.Terminal.Converters
 {
     /// <summary>
-    /// Negates a bool (a loading flag hides the empty view while it is true). A value that is not
-    /// a bool counts as false, so it converts to true.
+    /// The same negation as InverseBoolConverter, under the name the scanner pages use (a loading
+    /// flag hides the empty view while it is true).
     /// </summary>
-    public class InvertedToBooleanConverter : IValueConverter
+    public class InvertedToBooleanConverter : InverseBoolConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            return !(value is bool flag && flag);
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            return !(value is bool flag && flag);
-        }
     }
 }

@@ -13,17 +13,19 @@ namespace IXLANO.GALTAZO.Terminal.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (value is ScanMatchStatus status)
+            return value is ScanMatchStatus status ? ColorOf(status) : Color.Transparent;
+        }
+
+        protected virtual Color ColorOf(ScanMatchStatus status)
+        {
+            switch (status)
             {
-                switch (status)
-                {
-                    case ScanMatchStatus.NotMatched:
-                        return Color.IndianRed;
-                    case ScanMatchStatus.PartialMatch:
-                        return Color.Orange;
-                    case ScanMatchStatus.Matched:
-                        return Color.ForestGreen;
-                }
+                case ScanMatchStatus.NotMatched:
+                    return Color.IndianRed;
+                case ScanMatchStatus.PartialMatch:
+                    return Color.Orange;
+                case ScanMatchStatus.Matched:
+                    return Color.ForestGreen;
             }
 
             return Color.Transparent;

@@ -1,6 +1,4 @@
 using IXLANO.GALTAZO.Shipper.Globals;
-using System;
-using System.Globalization;
 using Xamarin.Forms;
 
 namespace IXLANO.GALTAZO.Terminal.Converters
@@ -9,29 +7,21 @@ namespace IXLANO.GALTAZO.Terminal.Converters
     /// Light tint of the same scan match colours, for text cells: not matched red, partly matched
     /// orange, matched green, not yet evaluated uncoloured.
     /// </summary>
-    public class ScanStatusToLightBackGroundColorConverter : IValueConverter
+    public class ScanStatusToLightBackGroundColorConverter : ScanStatusToBackGroundColorConverter
     {
-        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        protected override Color ColorOf(ScanMatchStatus status)
         {
-            if (value is ScanMatchStatus status)
+            switch (status)
             {
-                switch (status)
-                {
-                    case ScanMatchStatus.NotMatched:
-                        return Color.MistyRose;
-                    case ScanMatchStatus.PartialMatch:
-                        return Color.Moccasin;
-                    case ScanMatchStatus.Matched:
-                        return Color.Honeydew;
-                }
+                case ScanMatchStatus.NotMatched:
+                    return Color.MistyRose;
+                case ScanMatchStatus.PartialMatch:
+                    return Color.Moccasin;
+                case ScanMatchStatus.Matched:
+                    return Color.Honeydew;
             }
 
             return Color.Transparent;
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
-        {
-            throw new NotSupportedException();
         }
     }
 }

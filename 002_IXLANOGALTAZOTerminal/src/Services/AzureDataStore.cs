@@ -19,7 +19,7 @@ namespace IXLANO.GALTAZO.Terminal.Services
     /// GALTAZO back end at App.AzureBackendUrl/App.ApiEndpoint. The barcode buffer and the history
     /// items stay on the device, in memory.
     /// </summary>
-    public class AzureDataStore : IDataStore
+    public class AzureDataStore : LocalDataStore, IDataStore
     {
         /// <summary>
         /// The request header that carries App.GlobalState.APISessionKey once the user has logged
@@ -31,8 +31,6 @@ namespace IXLANO.GALTAZO.Terminal.Services
 
         private HttpClient m_HttpClient;
 
-        private readonly List<ScanLogEntry> m_BarcodeBuffer = new List<ScanLogEntry>();
-        private readonly List<HistoryItem> m_HistoryItems = new List<HistoryItem>();
 
         private ICollection<TerminalDetails> m_MyTerminals;
         private ICollection<PackagingUnit> m_PackagingUnits;
@@ -99,55 +97,6 @@ namespace IXLANO.GALTAZO.Terminal.Services
             }
         }
 
-        /// <summary>
-        /// Empty barcodes are not taken.
-        /// </summary>
-        public bool AddBarcodeToBuffer(string barcode)
-        {
-            if (string.IsNullOrWhiteSpace(barcode))
-            {
-                return false;
-            }
-
-            m_BarcodeBuffer.Add(new ScanLogEntry { Barcode = barcode });
-            return true;
-        }
-
-        public void ClearBarcodeBuffer()
-        {
-            m_BarcodeBuffer.Clear();
-        }
-
-        public void RemoveLastBarcodeFromBuffer()
-        {
-            if (m_BarcodeBuffer.Count > 0)
-            {
-                m_BarcodeBuffer.RemoveAt(m_BarcodeBuffer.Count - 1);
-            }
-        }
-
-        /// <summary>
-        /// Removes the buffered entry with the same barcode.
-        /// </summary>
-        public void RemoveScanLogEntry(ScanLogEntry scanLogEntry)
-        {
-            ScanLogEntry entry = m_BarcodeBuffer.FirstOrDefault(x => x.Barcode == scanLogEntry?.Barcode);
-            if (entry != null)
-            {
-                m_BarcodeBuffer.Remove(entry);
-            }
-        }
-
-        public int GetBarcodesCount()
-        {
-            return m_BarcodeBuffer.Count;
-        }
-
-        public IEnumerable<ScanLogEntry> GetBarcodeBuffer()
-        {
-            return m_BarcodeBuffer.ToList();
-        }
-
         public Task<IEnumerable<Shipper.Globals.Models.Terminal>> GetTerminalsAsync(double latitude, double longitude, decimal radiusInMeters, TerminalStatus terminalStatus)
         {
             return SendAsync<IEnumerable<Shipper.Globals.Models.Terminal>>(HttpMethod.Get,
@@ -178,49 +127,6 @@ namespace IXLANO.GALTAZO.Terminal.Services
         }
 
         #endregion FUNCIONES DE MIS CAMIONES, TERMINALS
-
-        #region HISTORICAL
-
-        public Task<bool> AddHistoryItemAsync(HistoryItem item)
-        {
-            m_HistoryItems.Add(item);
-            return Task.FromResult(true);
-        }
-
-        /// <summary>
-        /// Replaces the item with the same Id; false when there is none.
-        /// </summary>
-        public Task<bool> UpdateItemAsync(HistoryItem item)
-        {
-            int index = m_HistoryItems.FindIndex(x => x.Id == item.Id);
-            if (index < 0)
-            {
-                return Task.FromResult(false);
-            }
-
-            m_HistoryItems[index] = item;
-            return Task.FromResult(true);
-        }
-
-        public Task<bool> RemoveHistoryItemAsync(int id)
-        {
-            return Task.FromResult(m_HistoryItems.RemoveAll(x => x.Id == id) > 0);
-        }
-
-        public Task<HistoryItem> GetHistoryItemAsync(int id)
-        {
-            return Task.FromResult(m_HistoryItems.FirstOrDefault(x => x.Id == id));
-        }
-
-        /// <summary>
-        /// The history lives on the device, so there is nothing to refresh.
-        /// </summary>
-        public Task<IEnumerable<HistoryItem>> GetHistoryAsync(bool forceRefresh)
-        {
-            return Task.FromResult<IEnumerable<HistoryItem>>(m_HistoryItems.ToList());
-        }
-
-        #endregion HISTORICAL
 
         #region FUNCIONES DE TMS
 

@@ -19,15 +19,13 @@ namespace IXLANO.GALTAZO.Terminal.Services
     /// an ID of 0, a status or an ErrorMessage/ResponseMessage); it throws, with the text to
     /// show, only where the callers catch.
     /// </summary>
-    public partial class MockDataStore : IDataStore
+    public partial class MockDataStore : LocalDataStore, IDataStore
     {
         private const int NoStorageZoneID = 1;
         private const string NoStorageZoneName = "(none)";
 
         private readonly MockData m_Data;
 
-        private readonly List<ScanLogEntry> m_BarcodeBuffer = new List<ScanLogEntry>();
-        private readonly List<HistoryItem> m_HistoryItems = new List<HistoryItem>();
 
         /// <summary>
         /// Works over its own fresh copy of the sample data.
@@ -88,55 +86,6 @@ namespace IXLANO.GALTAZO.Terminal.Services
         }
 
         /// <summary>
-        /// Empty barcodes are not taken.
-        /// </summary>
-        public bool AddBarcodeToBuffer(string barcode)
-        {
-            if (string.IsNullOrWhiteSpace(barcode))
-            {
-                return false;
-            }
-
-            m_BarcodeBuffer.Add(new ScanLogEntry { Barcode = barcode });
-            return true;
-        }
-
-        public void ClearBarcodeBuffer()
-        {
-            m_BarcodeBuffer.Clear();
-        }
-
-        public void RemoveLastBarcodeFromBuffer()
-        {
-            if (m_BarcodeBuffer.Count > 0)
-            {
-                m_BarcodeBuffer.RemoveAt(m_BarcodeBuffer.Count - 1);
-            }
-        }
-
-        /// <summary>
-        /// Removes the buffered entry with the same barcode.
-        /// </summary>
-        public void RemoveScanLogEntry(ScanLogEntry scanLogEntry)
-        {
-            ScanLogEntry entry = m_BarcodeBuffer.FirstOrDefault(x => x.Barcode == scanLogEntry?.Barcode);
-            if (entry != null)
-            {
-                m_BarcodeBuffer.Remove(entry);
-            }
-        }
-
-        public int GetBarcodesCount()
-        {
-            return m_BarcodeBuffer.Count;
-        }
-
-        public IEnumerable<ScanLogEntry> GetBarcodeBuffer()
-        {
-            return m_BarcodeBuffer.ToList();
-        }
-
-        /// <summary>
         /// The sample terminals have no coordinates, so every terminal of the given status is
         /// within reach.
         /// </summary>
@@ -177,49 +126,6 @@ namespace IXLANO.GALTAZO.Terminal.Services
         }
 
         #endregion FUNCIONES DE MIS CAMIONES, TERMINALS
-
-        #region HISTORICAL
-
-        public Task<bool> AddHistoryItemAsync(HistoryItem item)
-        {
-            m_HistoryItems.Add(item);
-            return Task.FromResult(true);
-        }
-
-        /// <summary>
-        /// Replaces the item with the same Id; false when there is none.
-        /// </summary>
-        public Task<bool> UpdateItemAsync(HistoryItem item)
-        {
-            int index = m_HistoryItems.FindIndex(x => x.Id == item.Id);
-            if (index < 0)
-            {
-                return Task.FromResult(false);
-            }
-
-            m_HistoryItems[index] = item;
-            return Task.FromResult(true);
-        }
-
-        public Task<bool> RemoveHistoryItemAsync(int id)
-        {
-            return Task.FromResult(m_HistoryItems.RemoveAll(x => x.Id == id) > 0);
-        }
-
-        public Task<HistoryItem> GetHistoryItemAsync(int id)
-        {
-            return Task.FromResult(m_HistoryItems.FirstOrDefault(x => x.Id == id));
-        }
-
-        /// <summary>
-        /// The history lives in memory, so there is nothing to refresh.
-        /// </summary>
-        public Task<IEnumerable<HistoryItem>> GetHistoryAsync(bool forceRefresh = false)
-        {
-            return Task.FromResult<IEnumerable<HistoryItem>>(m_HistoryItems.ToList());
-        }
-
-        #endregion HISTORICAL
 
         #region FUNCIONES DE TMS
 
