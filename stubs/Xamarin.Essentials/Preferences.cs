@@ -38,7 +38,11 @@ namespace Xamarin.Essentials
             lock (gate)
             {
                 var values = Load();
-                values[key] = JsonConvert.SerializeObject(value);
+                // As on a device, setting null removes the key, so Get answers its default again.
+                if (value == null)
+                    values.Remove(key);
+                else
+                    values[key] = JsonConvert.SerializeObject(value);
                 File.WriteAllText(FilePath, JsonConvert.SerializeObject(values, Formatting.Indented));
             }
         }
