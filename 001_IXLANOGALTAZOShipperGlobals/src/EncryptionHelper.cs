@@ -227,7 +227,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals
                 case SymmetricEncryptionAlgorithm.TripleDES_192:
                     return TripleDESEncrypt(input, pdb.GetBytes(24), pdb.GetBytes(8));
                 default:
-                    return RijndaelEncrypt(input, pdb.GetBytes(32), pdb.GetBytes(8));
+                    return RijndaelEncrypt(input, pdb.GetBytes(32), pdb.GetBytes(16));
             }
         }
         /// <summary>
@@ -264,7 +264,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals
                 case SymmetricEncryptionAlgorithm.TripleDES_192:
                     return TripleDESEncrypt(input, pdb.GetBytes(24), pdb.GetBytes(8));
                 default:
-                    return RijndaelEncrypt(input, pdb.GetBytes(32), pdb.GetBytes(8));
+                    return RijndaelEncrypt(input, pdb.GetBytes(32), pdb.GetBytes(16));
             }
         }
         /// <summary>
@@ -325,7 +325,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals
                     outputArray = TripleDESDecrypt(input, pdb.GetBytes(24), pdb.GetBytes(8));
                     break;
                 default:
-                    outputArray = RijndaelDecrypt(input, pdb.GetBytes(32), pdb.GetBytes(8));
+                    outputArray = RijndaelDecrypt(input, pdb.GetBytes(32), pdb.GetBytes(16));
                     break;
             }
             return outputArray;
@@ -371,7 +371,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals
                     outputArray = TripleDESDecrypt(input, pdb.GetBytes(24), pdb.GetBytes(8));
                     break;
                 default:
-                    outputArray = RijndaelDecrypt(input, pdb.GetBytes(32), pdb.GetBytes(8));
+                    outputArray = RijndaelDecrypt(input, pdb.GetBytes(32), pdb.GetBytes(16));
                     break;
             }
             return outputArray;

@@ -26,7 +26,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals
 
 				// When splitting, the split result replaces the joinList copy. With no separators
 				// given, values are split on joinSeparator, so "a,b" and "b" become a and b.
-				joinList = list.SelectMany(s => s.Split(splitSeparators, System.StringSplitOptions.RemoveEmptyEntries).Select(str => str.Trim())).ToList();
+				joinList = list.Where(s => s != null).SelectMany(s => s.Split(splitSeparators, System.StringSplitOptions.RemoveEmptyEntries).Select(str => str.Trim())).ToList();
 			}
 
 			// Empty entries are removed, the rest are trimmed, and duplicates are dropped

@@ -436,15 +436,15 @@ namespace IXLANO.GALTAZO.Shipper.Globals
 			//Math.Abs will break when it's Timespan.MinValue but that's highly unlikely to happen.
 			var timeDifference = value.Duration();
 
-			// This compares only the month numbers, not the year, and the check runs before the
-			// day, hour, minute and second parts are built.
-			if (DateTime.Now.Add(value).Month > DateTime.Now.Month)
+			// Spans beyond a month either way are told as such before the day, hour, minute and
+			// second parts are built.
+			if (DateTime.Now.Add(value) > DateTime.Now.AddMonths(1))
 			{
 				//more than month in future
 				sb.Append("> 1 month");
 				return sb.ToString();
 			}
-			if (DateTime.Now.Add(value).Month < DateTime.Now.Month)
+			if (DateTime.Now.Add(value) < DateTime.Now.AddMonths(-1))
 			{
 				//more than a month ago
 				sb.Append("over a month ago");

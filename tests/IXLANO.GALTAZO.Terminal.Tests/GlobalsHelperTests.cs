@@ -207,6 +207,23 @@ namespace IXLANO.GALTAZO.Terminal.Tests
             Assert.EndsWith("5 s", negative);
             Assert.Equal("5 s ago", TimeSpan.FromSeconds(-5).ToRelativeTimeStringShort(false, " ago"));
             Assert.Equal("right now", TimeSpan.Zero.ToRelativeTimeStringShort(false, " ago"));
+            // 20 days back or ahead: one of the two crosses a month end on any day, and stays in days.
+            Assert.Equal("20 d ago", TimeSpan.FromDays(-20).ToRelativeTimeStringShort(true, " ago"));
+            Assert.Equal("20 d", TimeSpan.FromDays(20).ToRelativeTimeStringShort(true, null));
+            Assert.Equal("> 1 month", TimeSpan.FromDays(40).ToRelativeTimeStringShort(true, null));
+            Assert.Equal("over a month ago", TimeSpan.FromDays(-40).ToRelativeTimeStringShort(true, " ago"));
+        }
+
+        [Fact]
+        public void AddressesAndTerminalsAreEqualOnlyWhenTheirFieldsAre()
+        {
+            var address = new IXLANO.GALTAZO.Shipper.Globals.Models.Address { CompanyName = "ab", AddressLine1 = "c" };
+            Assert.True(address.Equals(new IXLANO.GALTAZO.Shipper.Globals.Models.Address { CompanyName = "ab", AddressLine1 = "c" }));
+            Assert.False(address.Equals(new IXLANO.GALTAZO.Shipper.Globals.Models.Address { CompanyName = "a", AddressLine1 = "bc" }));
+            Assert.False(address.Equals(null));
+            var terminal = new IXLANO.GALTAZO.Shipper.Globals.Models.Terminal { ID = 1, Name = "2 North" };
+            Assert.True(terminal.Equals(new IXLANO.GALTAZO.Shipper.Globals.Models.Terminal { ID = 1, Name = "2 North" }));
+            Assert.False(terminal.Equals(new IXLANO.GALTAZO.Shipper.Globals.Models.Terminal { ID = 12, Name = " North" }));
         }
 
         [Fact]
@@ -229,6 +246,7 @@ namespace IXLANO.GALTAZO.Terminal.Tests
             Assert.Equal("a,b,b", new[] { "a,b", "b" }.JoinToStringDistinct(","));
             Assert.Equal("a,b,c", new[] { "a,b", "b", " c , ,a" }.JoinToStringDistinct(",", true));
             Assert.Equal("a, b", new[] { "a;b", "b" }.JoinToStringDistinct(", ", true, new[] { ";" }));
+            Assert.Equal("a,b", new[] { "a,b", null, "b" }.JoinToStringDistinct(",", true));
         }
 
         [Fact]

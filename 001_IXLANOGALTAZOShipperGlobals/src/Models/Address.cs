@@ -420,14 +420,15 @@ namespace IXLANO.GALTAZO.Shipper.Globals.Models
 		}
 
 		/// <summary>
-		/// Equality is decided only by comparing hash codes, so it follows the same fields as
-		/// GetHashCode. A null obj throws.
+		/// Equality compares the same fields as GetHashCode. Null or another type is never equal.
 		/// </summary>
 		public override bool Equals(object obj)
 		{
-			var hash = this.GetHashCode();
-			var hash2 = obj.GetHashCode();
-			return hash.Equals(hash2);
+			var other = obj as Address;
+			if (other == null || other.GetType() != this.GetType())
+				return false;
+			return this.CompanyName == other.CompanyName && this.AddressLine1 == other.AddressLine1 && this.AddressLine2 == other.AddressLine2
+				&& this.CountryID == other.CountryID && this.Region == other.Region && this.City == other.City && this.ZIP == other.ZIP;
 		}
 		#endregion
 

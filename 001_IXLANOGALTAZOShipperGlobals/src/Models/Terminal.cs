@@ -73,18 +73,16 @@ namespace IXLANO.GALTAZO.Shipper.Globals.Models
         }
 
         /// <summary>
-        /// Two objects count as equal whenever their GetHashCode values match, whatever the type of
-        /// obj.
+        /// Two terminals are equal when the fields that GetHashCode uses match; another type never is.
         /// </summary>
         public override bool Equals(object obj)
         {
-            if (obj == null)
+            Terminal target = obj as Terminal;
+            if (target == null || !base.Equals(obj))
                 return false;
 
-            int hashThis = GetHashCode();
-            int hashTarget = obj.GetHashCode();
-
-            return hashThis.Equals(hashTarget);
+            return ID == target.ID && Name == target.Name && CompanyID == target.CompanyID
+                && TerminalType == target.TerminalType && TerminalStatus == target.TerminalStatus;
         }
 
     }
