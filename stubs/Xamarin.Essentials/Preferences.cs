@@ -1,6 +1,9 @@
-// Stand-in for Xamarin.Essentials.Preferences: values persist to preferences.json in StandIn.DataDirectory.
+// Stand-in for Xamarin.Essentials.Preferences and SecureStorage: values persist to preferences.json and
+// securestorage.json in StandIn.DataDirectory.
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading.Tasks;
 using Newtonsoft.Json;
 
 namespace Xamarin.Essentials
@@ -9,7 +12,7 @@ namespace Xamarin.Essentials
     {
         static readonly object gate = new object();
 
-        static string FilePath => Path.Combine(StandIn.Folder(StandIn.DataDirectory), "preferences.json");
+        const string FileName = "preferences.json";
 
         public static string Get(string key, string defaultValue) => Read(key, defaultValue);
 
@@ -23,33 +26,68 @@ namespace Xamarin.Essentials
 
         public static void Set(string key, int value) => Write(key, value);
 
-        static T Read<T>(string key, T defaultValue)
+        public static void Remove(string key) => Write<string>(key, null);
+
+        static T Read<T>(string key, T defaultValue) => Read(FileName, key, defaultValue);
+
+        static void Write<T>(string key, T value) => Write(FileName, key, value);
+
+        internal static T Read<T>(string fileName, string key, T defaultValue)
         {
             lock (gate)
             {
-                return Load().TryGetValue(key, out var value) && value != null
+                return Load(fileName).TryGetValue(key, out var value) && value != null
                     ? JsonConvert.DeserializeObject<T>(value)
                     : defaultValue;
             }
         }
 
-        static void Write<T>(string key, T value)
+        internal static void Write<T>(string fileName, string key, T value)
         {
             lock (gate)
             {
-                var values = Load();
+                var values = Load(fileName);
                 // As on a device, setting null removes the key, so Get answers its default again.
                 if (value == null)
                     values.Remove(key);
                 else
                     values[key] = JsonConvert.SerializeObject(value);
-                File.WriteAllText(FilePath, JsonConvert.SerializeObject(values, Formatting.Indented));
+                File.WriteAllText(FilePath(fileName), JsonConvert.SerializeObject(values, Formatting.Indented));
             }
         }
 
-        static Dictionary<string, string> Load() =>
-            File.Exists(FilePath)
-                ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(FilePath)) ?? new Dictionary<string, string>()
+        static string FilePath(string fileName) => Path.Combine(StandIn.Folder(StandIn.DataDirectory), fileName);
+
+        static Dictionary<string, string> Load(string fileName) =>
+            File.Exists(FilePath(fileName))
+                ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(FilePath(fileName))) ?? new Dictionary<string, string>()
                 : new Dictionary<string, string>();
+    }
+
+    /// <summary>
+    /// Stand-in for Xamarin.Essentials.SecureStorage: a device keeps these values encrypted with a key
+    /// from its key store; here they go to their own file, securestorage.json, apart from the
+    /// preferences.
+    /// </summary>
+    public static class SecureStorage
+    {
+        const string FileName = "securestorage.json";
+
+        public static Task<string> GetAsync(string key) => Task.FromResult(Preferences.Read<string>(FileName, key, null));
+
+        public static Task SetAsync(string key, string value)
+        {
+            if (value == null)
+                throw new ArgumentNullException(nameof(value));
+            Preferences.Write(FileName, key, value);
+            return Task.CompletedTask;
+        }
+
+        public static bool Remove(string key)
+        {
+            bool had = Preferences.Read<string>(FileName, key, null) != null;
+            Preferences.Write<string>(FileName, key, null);
+            return had;
+        }
     }
 }

@@ -25,6 +25,8 @@ namespace IXLANO.GALTAZO.Terminal.Tests
             GlobalState restarted = new GlobalState();
             Assert.Equal("anna", restarted.APIUserName);
             Assert.Equal("anna123", restarted.APIPassword);
+            // The password is kept in secure storage, never in the plain preferences.
+            Assert.Equal(string.Empty, Xamarin.Essentials.Preferences.Get("APIPassword", string.Empty));
             Assert.Equal("key-1", restarted.APISessionKey);
             Assert.True(restarted.IsUserLoggedIn);
 

@@ -190,6 +190,13 @@ namespace IXLANO.GALTAZO.Terminal.Tests
             Assert.False(Screen.Contains(text), "'" + text + "' is seen" + Tail());
         }
 
+        /// <summary>The back end goes away, as on a network failure: every later call of the app fails.</summary>
+        protected void StopBackEnd()
+        {
+            m_Server.Dispose();
+            m_Server = null;
+        }
+
         /// <summary>A fresh device: the endpoint configured, then the user logged in (Bookings tab).</summary>
         protected string LogIn(string user = "anna", string password = "anna123", bool mock = false)
         {

@@ -121,6 +121,14 @@ namespace IXLANO.GALTAZO.Terminal.Tests
 
             Tap("(area)", "IN-1001");
             See("[device] phone dials +31 6 1234 5678");
+
+            // A call that fails is told as a failure, and the page takes the next tap.
+            StopBackEnd();
+            Tap("VEHICLE ARRIVED", "IN-1001");
+            Answer("Yes");
+            See("[toast] Failed To Set Actual Arrival Time");
+            Tap("VEHICLE ARRIVED", "IN-1001");
+            See("Do you want to set the actual vehicle arrival time on booking 701?");
         }
 
         [Fact]
@@ -136,6 +144,16 @@ namespace IXLANO.GALTAZO.Terminal.Tests
             See("Do you want to start a loading transaction for Booking 702 on shipping order 1003 ?");
             Answer("Yes");
             See("(TerminalCheckInPage)", "1003 ::: SE-44-PQ ::: 702", "<Check In>");
+
+            // Without the back end the booking's orders can't be fetched: the error is shown, every time.
+            Run("back");
+            Answer("Yes");
+            StopBackEnd();
+            Tap("(area)  |  Terminal", "IN-1001");
+            See("Connection refused");
+            Answer("Ok");
+            Tap("(area)  |  Terminal", "IN-1001");
+            See("Connection refused");
         }
 
         [Fact]
@@ -347,6 +365,14 @@ namespace IXLANO.GALTAZO.Terminal.Tests
             Tap("<Mail>");
             See("[device] e-mail to piet.jansen@hauler.example: \"Shipping Order " + order + "\"");
             Assert.True(File.Exists(Path.Combine(OutputDirectory, "Shipping Order " + order + ".pdf")));
+
+            // Without the back end no PDF comes: each print says so and the page stays usable.
+            StopBackEnd();
+            Tap("<Print Order>");
+            See("Connection refused");
+            Answer("OK");
+            Tap("<Print Delivery Note>");
+            See("Connection refused");
         }
 
         [Fact]
@@ -379,6 +405,20 @@ namespace IXLANO.GALTAZO.Terminal.Tests
             Tap("<Search cargo>");
             Run("scan CG00000301");
             See("Zone:  |  C - Outbound", "Zone Transfer");
+
+            // A transfer whose commit, refresh and drop fail: each failure is shown, none blocks the page.
+            Run("back");
+            Run("back");
+            Tap("<Transfer cargo between zones>");
+            Run("scan CG00000302");
+            StopBackEnd();
+            Run("scan StorageZone:11");
+            See("EXCEPTION :");
+            Run("refresh");
+            See("EXCEPTION :");
+            Run("back");
+            Answer("Yes");
+            See("Failed deleting transaction.");
         }
 
         [Fact]
@@ -420,6 +460,14 @@ namespace IXLANO.GALTAZO.Terminal.Tests
             Answer("OK");
             Run("refresh");
             See("B - Racks  |  Completed");
+
+            // A zone label whose commit fails shows the failure on the scan page.
+            Select("A - Inbound");
+            Answer("Yes");
+            Run("scan CG00000301");
+            StopBackEnd();
+            Run("scan StorageZone:11");
+            See("EXCEPTION :");
         }
 
         [Fact]

@@ -54,7 +54,7 @@ namespace IXLANO.GALTAZO.Terminal.Services
 			}
 			set
 			{
-				// Assigning a user copies its name, password and token into preferences; assigning
+				// Assigning a user copies its name, password and token into storage; assigning
 				// null blanks all three. The field is set first, so the setters below also write
 				// back into the same user object.
 				m_CurrentUser = value;
@@ -137,15 +137,27 @@ namespace IXLANO.GALTAZO.Terminal.Services
 			}
 		}
 
+		/// <summary>
+		/// Kept in the device's secure storage, not in the plain preferences; a password an earlier
+		/// version left in the preferences is removed on the next write.
+		/// </summary>
 		public string APIPassword
 		{
 			get
 			{
-				return Preferences.Get(APIPasswordStorageKey, string.Empty);
+				return SecureStorage.GetAsync(APIPasswordStorageKey).Result ?? string.Empty;
 			}
 			set
 			{
-				Preferences.Set(APIPasswordStorageKey, value);
+				Preferences.Remove(APIPasswordStorageKey);
+				if (string.IsNullOrEmpty(value))
+				{
+					SecureStorage.Remove(APIPasswordStorageKey);
+				}
+				else
+				{
+					SecureStorage.SetAsync(APIPasswordStorageKey, value).Wait();
+				}
 
 				if(CurrentUser != null)
 				{

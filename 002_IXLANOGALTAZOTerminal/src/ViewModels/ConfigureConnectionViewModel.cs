@@ -55,9 +55,9 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 // The current terminal is cleared before switching servers, even when the test
                 // later fails.
                 App.GlobalState.ClearCurrentTerminal();
+                var oldEndppoint = App.ApiEndpoint;
                 try
                 {
-                    var oldEndppoint = App.ApiEndpoint;
                     App.ApiEndpoint = m_APIEndpoint;
 
                     DataStore.BuildApiClient();
@@ -78,8 +78,10 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             }
                 catch (Exception Message)
             {
-                    // If the call throws, only the message is shown; the endpoint set above is not
-                    // rolled back on this path.
+                    // If the call throws, the old endpoint and client are put back as well, and
+                    // the message is shown.
+                    App.ApiEndpoint = oldEndppoint;
+                    DataStore.BuildApiClient();
                     ErrorMessage = Message.Message;
                 }
             finally

@@ -217,7 +217,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 GoodsLDMValidatable.Value = result.VolumeLDM.ToString();
                 IsDamaged = result.CargoCondition == IXLANO.GALTAZO.Shipper.Globals.CargoCondition.Damaged ? true : false;
                 // The backing field is set and the change is raised by hand; if the unit list has
-                // not loaded yet, the selection becomes null.
+                // not loaded yet, the selection stays null until the list selects this unit.
                 m_SelectedPackagingUnit = m_PackagingUnits.FirstOrDefault(X => X.Id == result.PackagingUnitID);
                 OnPropertyChanged("SelectedPackagingUnit");
             }
@@ -235,8 +235,9 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             }
             m_PackagingUnits = packagingUnitsList;
             OnPropertyChanged("PackagingUnits");
-            // Packaging unit ID 1 is the default selection for new cargo.
-            m_SelectedPackagingUnit = m_PackagingUnits.FirstOrDefault(X => X.Id == 1);
+            // The cargo's own unit is selected: ID 1 (the Cargo default) for new cargo, and the
+            // loaded unit when the cargo details arrived first.
+            m_SelectedPackagingUnit = m_PackagingUnits.FirstOrDefault(X => X.Id == m_Cargo.PackagingUnitID);
             OnPropertyChanged("SelectedPackagingUnit");
         }
 
@@ -247,9 +248,9 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
         public async void LoadTerminalStorageZones()
         {
             var terminalStorageZones = App.GlobalState.CurrentTerminalStorageZones;
+            TerminalStorageZoneList.Clear();
             if(terminalStorageZones != null) 
             { 
-                TerminalStorageZoneList.Clear();
                 foreach (var storageZone in terminalStorageZones)
                 {
                     TerminalStorageZoneList.Add(storageZone);
@@ -293,9 +294,8 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
                 // Allow for only changing damaged/OK status here
                 m_Cargo.CargoCondition = m_IsDamaged ? CargoCondition.Damaged : CargoCondition.OK;
-                // This line needs a selected packaging unit, so saving while none is selected will
-                // throw.
-                m_Cargo.PackagingUnitID = SelectedPackagingUnit.Id;
+                // With no unit selected (the list not loaded yet), the cargo keeps its own unit.
+                m_Cargo.PackagingUnitID = SelectedPackagingUnit?.Id ?? m_Cargo.PackagingUnitID;
                 
 
                 var request = new CargoUpdateRequest();  
@@ -340,7 +340,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 m_Cargo.VolumeCBM = Convert.ToDouble(m_GoodsCBMValidatable.Value);
                 m_Cargo.VolumeLDM = Convert.ToDouble(m_GoodsLDMValidatable.Value);
                 m_Cargo.CreatedInTerminalTransactionID = m_TerminalTransactionID;
-                m_Cargo.PackagingUnitID = SelectedPackagingUnit.Id;
+                m_Cargo.PackagingUnitID = SelectedPackagingUnit?.Id ?? m_Cargo.PackagingUnitID;
                 m_Cargo.TerminalID = App.GlobalState.CurrentTerminalID;
                 m_Cargo.CargoStatus = CargoStatus.New;
                 // New cargo always goes into zone 1, the "(none)" zone, whatever zone is selected

@@ -74,10 +74,13 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 if (!string.IsNullOrEmpty(value))
                 {
                     // Each non-empty message starts its own one-shot timer, which stops because
-                    // the callback returns false. An earlier timer still fires after six seconds
-                    // and clears whatever message is current at that moment.
+                    // the callback returns false.
                     Device.StartTimer(TimeSpan.FromSeconds(6), () =>
                     {
+                        // Only the message this timer was started for is cleared; a newer message keeps
+                        // its own full time.
+                        if (!ReferenceEquals(m_ErrorMessage, value))
+                            return false;
                         // Writes the field through SetProperty instead of the ErrorMessage setter,
                         // so clearing doesn't start another timer.
                         SetProperty(ref m_ErrorMessage, string.Empty);
@@ -280,26 +283,34 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                                 }
                             }
                             
-                            TerminalTransactionCommitResponse result = await CommitTerminalTransaction();
-
-                            if (result.IsCommitted)
+                            try
                             {
+                                TerminalTransactionCommitResponse result = await CommitTerminalTransaction();
 
-                                await Application.Current.MainPage.DisplayAlert("Success", "Transaction completed!", "OK");
-                                // Pops to the root, so no page of the finished audit remains in
-                                // the stack.
-                                await Shell.Current.Navigation.PopToRootAsync();
-                            }
-                            else
-                            {
-                                if (!String.IsNullOrWhiteSpace(result.ErrorMessage))
+                                if (result.IsCommitted)
                                 {
-                                    await Application.Current.MainPage.DisplayAlert("Error", result.ErrorMessage, "OK");
+
+                                    await Application.Current.MainPage.DisplayAlert("Success", "Transaction completed!", "OK");
+                                    // Pops to the root, so no page of the finished audit remains in
+                                    // the stack.
+                                    await Shell.Current.Navigation.PopToRootAsync();
                                 }
                                 else
                                 {
-                                    await Application.Current.MainPage.DisplayAlert("Error", "Error completing Transaction", "OK");
+                                    if (!String.IsNullOrWhiteSpace(result.ErrorMessage))
+                                    {
+                                        await Application.Current.MainPage.DisplayAlert("Error", result.ErrorMessage, "OK");
+                                    }
+                                    else
+                                    {
+                                        await Application.Current.MainPage.DisplayAlert("Error", "Error completing Transaction", "OK");
+                                    }
                                 }
+                            }
+                            catch (Exception ex)
+                            {
+                                ErrorMessage = "EXCEPTION :" + ex.Message;
+                                Vibrate();
                             }
                         }
                     }
@@ -456,9 +467,9 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
                 InventoryAuditResponse response = await DataStore.ResetInventoryAuditTerminalTransactionAsync(inventoryAuditRequest);
                 
-                // Any status other than 999 is reported as a failed reset; the page is popped
-                // either way.
-                if ((int)response.TerminalTransaction.TerminalTransactionStatus == 999)
+                // Any status other than 999, or no answer, is reported as a failed reset; the page
+                // is popped either way.
+                if ((int?)response?.TerminalTransaction?.TerminalTransactionStatus == 999)
                 {
                     await Shell.Current.Navigation.PopAsync();
                 }
@@ -611,6 +622,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
                     MemoryStream ms = new MemoryStream();
                     stream.CopyTo(ms);
+                    stream.Dispose();
                     byte[] TheImage = DependencyService.Get<IMediaService>().ResizeImage(ms.ToArray(), 800, 800);
 
 
@@ -622,9 +634,9 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                     };
 
                     // The upload runs off the command, so IsBusy is released right away. The
-                    // outcome is reported only by toast.
-                    var newThread = new Thread(() => UploadAttachmentShowToast(scanLogAttachement));
-                    newThread.Start();
+                    // outcome is reported only by toast. It runs on the main thread because its
+                    // reload changes the bound list.
+                    Device.BeginInvokeOnMainThread(() => UploadAttachmentShowToast(scanLogAttachement));
                 }
             }
             else
@@ -637,9 +649,18 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
         async void UploadAttachmentShowToast(TerminalTransactionScanLogEntryAttachment attachment)
         {
-            TerminalTransactionScanLogEntryAttachmentCreateResponse result = await DataStore.PostTerminalTransactionScanLogAttachment(attachment);
+            TerminalTransactionScanLogEntryAttachmentCreateResponse result = null;
+            try
+            {
+                result = await DataStore.PostTerminalTransactionScanLogAttachment(attachment);
+            }
+            catch (Exception ex)
+            {
+                // Nobody awaits this method, so a failed request counts as a failed upload.
+                System.Diagnostics.Debug.WriteLine(ex);
+            }
 
-            if (result.ID > 0)
+            if (result?.ID > 0)
             {
                 DependencyService.Get<IMessageService>().ShortAlert("Upload Completed");
 

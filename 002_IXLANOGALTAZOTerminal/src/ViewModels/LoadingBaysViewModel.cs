@@ -160,9 +160,9 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 }
 
                 TerminalBookings.Clear();
-                // Bookings are fetched only for a real terminal ID; otherwise the list stays
-                // empty.
-                if (terminalID > 0)
+                // Bookings are fetched only for a real terminal ID (1 is the default, empty
+                // terminal); otherwise the list stays empty.
+                if (terminalID > 1)
                 {
                     IEnumerable<TerminalBooking> filteredBookings;
                     if (this.SelectedLoadingBay != null)
@@ -240,68 +240,76 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 return;
 
             IsBusy = true;
-            if (param != null)
+            try
             {
-                // Each early return clears IsBusy itself, because this method has no finally
-                // block.
-                if(param.ResourceAllocationStatus == ResourceAllocationStatus.Completed)
+                if (param != null)
                 {
-                    await Application.Current.MainPage.DisplayAlert("Error", "Booking already Completed!", "Ok");
-                    IsBusy = false;
-                    return;
-                }
-
-                // The list copy is never null, so the check below only matters for an empty
-                // result.
-                var ShippingOrderList = new List<ShippingOrderInfo>(await DataStore.GetTerminalBookingShippingOrdersAsync(param.ID));
-                if (ShippingOrderList != null && ShippingOrderList.Any())
-                {
-                    int orderID = 0;
-
-                    // Unloading maps to an Arrival transaction and Loading maps to a Departure
-                    // one; any other type is refused.
-                    if (param.ResourceAllocationType == ResourceAllocationType.TerminalEntry)
+                    if(param.ResourceAllocationStatus == ResourceAllocationStatus.Completed)
                     {
-                        category = TerminalTransactionCategory.TerminalEntry;
-                    }
-                    else if (param.ResourceAllocationType == ResourceAllocationType.TerminalDeparture)
-                    {
-                        category = TerminalTransactionCategory.TerminalDeparture;
-                    }
-                    else
-                    {
-                        await Application.Current.MainPage.DisplayAlert("Error", "Unknown Booking Type!", "Ok");
+                        await Application.Current.MainPage.DisplayAlert("Error", "Booking already Completed!", "Ok");
                         IsBusy = false;
                         return;
                     }
 
-                    if (ShippingOrderList.Count > 1)
+                    // The list copy is never null (no answer counts as no orders), so the check below
+                    // only matters for an empty result.
+                    var ShippingOrderList = new List<ShippingOrderInfo>(await DataStore.GetTerminalBookingShippingOrdersAsync(param.ID) ?? Enumerable.Empty<ShippingOrderInfo>());
+                    if (ShippingOrderList != null && ShippingOrderList.Any())
                     {
-                        // Stores the booking and category in fields so the picker's selection
-                        // handler can build the same navigation later.
-                        bookingID = param.ID;
-                        ShippingOrderPicker.ItemsSource = ShippingOrderList;
-                        ShippingOrderPicker.Title = "Choose a Shipping Order";
-                        ShippingOrderPicker.Focus();
+                        int orderID = 0;
+
+                        // Unloading maps to an Arrival transaction and Loading maps to a Departure
+                        // one; any other type is refused.
+                        if (param.ResourceAllocationType == ResourceAllocationType.TerminalEntry)
+                        {
+                            category = TerminalTransactionCategory.TerminalEntry;
+                        }
+                        else if (param.ResourceAllocationType == ResourceAllocationType.TerminalDeparture)
+                        {
+                            category = TerminalTransactionCategory.TerminalDeparture;
+                        }
+                        else
+                        {
+                            await Application.Current.MainPage.DisplayAlert("Error", "Unknown Booking Type!", "Ok");
+                            IsBusy = false;
+                            return;
+                        }
+
+                        if (ShippingOrderList.Count > 1)
+                        {
+                            // Stores the booking and category in fields so the picker's selection
+                            // handler can build the same navigation later.
+                            bookingID = param.ID;
+                            ShippingOrderPicker.ItemsSource = ShippingOrderList;
+                            ShippingOrderPicker.Title = "Choose a Shipping Order";
+                            ShippingOrderPicker.Focus();
+                        }
+                        else
+                        {
+                            orderID = ShippingOrderList.First().ID;
+
+                            // The prompt says "loading" for both unloading and loading bookings.
+                            bool boolValue = await Application.Current.MainPage.DisplayAlert("Confirm", $"Do you want to start a loading transaction for Booking {param.ID} on shipping order {orderID} ?", "Yes", "No");
+                            if (boolValue)
+                            {
+                                await Shell.Current.GoToAsync($"{nameof(TerminalCheckInPage)}?orderid={orderID}&category={category}&resourceid={param.ID}");
+                            }
+                        }
                     }
                     else
                     {
-                        orderID = ShippingOrderList.First().ID;
-
-                        // The prompt says "loading" for both unloading and loading bookings.
-                        bool boolValue = await Application.Current.MainPage.DisplayAlert("Confirm", $"Do you want to start a loading transaction for Booking {param.ID} on shipping order {orderID} ?", "Yes", "No");
-                        if (boolValue)
-                        {
-                            await Shell.Current.GoToAsync($"{nameof(TerminalCheckInPage)}?orderid={orderID}&category={category}&resourceid={param.ID}");
-                        }
+                        await Application.Current.MainPage.DisplayAlert("Error", "Selected Booking has no shipping orders!", "Ok");
                     }
                 }
-                else
-                {
-                    await Application.Current.MainPage.DisplayAlert("Error", "Selected Booking has no shipping orders!", "Ok");
-                }
             }
-            IsBusy = false;
+            catch (Exception ex)
+            {
+                await Application.Current.MainPage.DisplayAlert("Error", ex.Message, "Ok");
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         private async Task ExecuteCreateNewDepartureTranscationCommandAsync()
@@ -342,7 +350,17 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 // Local device time is sent with Kind Unspecified, so no UTC offset goes with the
                 // value.
                 DateTime actualArrival = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
-                if (await DataStore.PatchBookingVehicleArrival(bookingID, actualArrival))
+                bool isTimeSet = false;
+                try
+                {
+                    isTimeSet = await DataStore.PatchBookingVehicleArrival(bookingID, actualArrival);
+                }
+                catch (Exception ex)
+                {
+                    // A call that fails counts as not set, and the failure toast below says so.
+                    Debug.WriteLine(ex);
+                }
+                if (isTimeSet)
                 {
                     DependencyService.Get<IMessageService>().ShortAlert("Actual Arrival Time Set!");
                     // IsBusy is cleared before the reload, otherwise the reload would see the busy
@@ -372,7 +390,17 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             if (boolValue)
             {
                 DateTime actualDeparture = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
-                if (await DataStore.PatchBookingVehicleDeparture(bookingID, actualDeparture))
+                bool isTimeSet = false;
+                try
+                {
+                    isTimeSet = await DataStore.PatchBookingVehicleDeparture(bookingID, actualDeparture);
+                }
+                catch (Exception ex)
+                {
+                    // A call that fails counts as not set, and the failure toast below says so.
+                    Debug.WriteLine(ex);
+                }
+                if (isTimeSet)
                 {
                     DependencyService.Get<IMessageService>().ShortAlert("Actual Departure Time Set!");
                     // Unlike arrival, a failed or declined departure does not refresh the list.

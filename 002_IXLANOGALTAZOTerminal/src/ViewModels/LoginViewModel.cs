@@ -216,18 +216,27 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
             if (terminalID > 0)
             {
-                var terminals = await DependencyService.Get<IDataStore>().GetMyTerminalsAsync(false);
+                try
+                {
+                    var terminals = await DependencyService.Get<IDataStore>().GetMyTerminalsAsync(false);
 
-                TerminalDetails currentTerminal = terminals.FirstOrDefault(x => x.ID == terminalID);
-                if (currentTerminal != null)
-                {
-                    App.GlobalState.CurrentTerminalLoadingBays = currentTerminal.TerminalLoadingBays;
-                    App.GlobalState.CurrentTerminalStorageZones = currentTerminal.TerminalStorageZones;
+                    TerminalDetails currentTerminal = terminals.FirstOrDefault(x => x.ID == terminalID);
+                    if (currentTerminal != null)
+                    {
+                        App.GlobalState.CurrentTerminalLoadingBays = currentTerminal.TerminalLoadingBays;
+                        App.GlobalState.CurrentTerminalStorageZones = currentTerminal.TerminalStorageZones;
+                    }
+                    else
+                    {
+                        App.GlobalState.CurrentTerminalID = 1; //The default (empty) terminal
+                        App.GlobalState.CurrentTerminalName = "(none)";
+                    }
                 }
-                else
+                catch (Exception ex)
                 {
-                    App.GlobalState.CurrentTerminalID = 1; //The default (empty) terminal
-                    App.GlobalState.CurrentTerminalName = "(none)";
+                    // This runs on its own thread, where an escaping exception would end the app;
+                    // a failed fetch keeps the stored bays and zones.
+                    System.Diagnostics.Debug.WriteLine(ex);
                 }
             }
 

@@ -90,19 +90,28 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
             IsBusy = true;
 
-            // ShippingOrderID must be set before this runs; it is the only input to the lookup.
-            TerminalDepartureShippingOrderInfo orderInfo = await DataStore.GetTerminalDepartureShippingOrderInfo(m_ShippingOrderID);
-           
-            // A null result, or an Id of zero or less, keeps the previous info and title. Only a
-            // positive Id replaces them.
-            if (orderInfo?.Id > 0)
+            try
             {
-                TerminalDepartureShippingOrderInfo = orderInfo;
-                OnPropertyChanged("IsCallEnabled");
-                Title = string.Format("Shipping Order {0}", orderInfo.Id);
-            }
+                // ShippingOrderID must be set before this runs; it is the only input to the lookup.
+                TerminalDepartureShippingOrderInfo orderInfo = await DataStore.GetTerminalDepartureShippingOrderInfo(m_ShippingOrderID);
 
-            IsBusy = false;
+                // A null result, or an Id of zero or less, keeps the previous info and title. Only a
+                // positive Id replaces them.
+                if (orderInfo?.Id > 0)
+                {
+                    TerminalDepartureShippingOrderInfo = orderInfo;
+                    OnPropertyChanged("IsCallEnabled");
+                    Title = string.Format("Shipping Order {0}", orderInfo.Id);
+                }
+            }
+            catch (Exception error)
+            {
+                await Application.Current.MainPage.DisplayAlert("Error", error.Message, "OK");
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         public async Task ExecutePrintOrderCommand()
@@ -114,20 +123,29 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             // Both print commands share this flag, so one disabled state covers both buttons while
             // a PDF is fetched and printed.
             IsPrintEnabled = false;
-            // Uses the Id of the loaded order info, not ShippingOrderID, so the PDF follows
-            // whatever the last successful load returned.
-            MemoryStream stream = new MemoryStream(await DataStore.GetShippingOrderPdfAsync(m_TerminalDepartureShippingOrderInfo.Id));
-            
-            using (stream)
+            try
             {
-                IPrintService service = DependencyService.Get<IPrintService>();
+                // Uses the Id of the loaded order info, not ShippingOrderID, so the PDF follows
+                // whatever the last successful load returned. No PDF throws and is shown below.
+                MemoryStream stream = new MemoryStream(await DataStore.GetShippingOrderPdfAsync(m_TerminalDepartureShippingOrderInfo.Id));
 
-            if (stream != null)
-                    service.Print(stream, "shippingorder.pdf");
+                using (stream)
+                {
+                    IPrintService service = DependencyService.Get<IPrintService>();
+
+                    if (stream != null)
+                        service.Print(stream, "shippingorder.pdf");
+                }
             }
-
-            IsPrintEnabled = true;
-            IsBusy = false;
+            catch (Exception error)
+            {
+                await Application.Current.MainPage.DisplayAlert("Error", error.Message, "OK");
+            }
+            finally
+            {
+                IsPrintEnabled = true;
+                IsBusy = false;
+            }
         }
 
         public async Task ExecutePrintNoteCommand()
@@ -138,29 +156,31 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             IsBusy = true;
             IsPrintEnabled = false;
 
-            MemoryStream stream = new MemoryStream(await DataStore.GetShippingOrderDeliveryNotesPdfAsync(m_TerminalDepartureShippingOrderInfo.Id));
-            
-            using (stream)
+            try
             {
-                IPrintService service = DependencyService.Get<IPrintService>();
+                MemoryStream stream = new MemoryStream(await DataStore.GetShippingOrderDeliveryNotesPdfAsync(m_TerminalDepartureShippingOrderInfo.Id));
 
-                if (stream != null)
+                using (stream)
                 {
-                    try
+                    IPrintService service = DependencyService.Get<IPrintService>();
+
+                    if (stream != null)
                     {
-                        // A print failure is shown in an alert instead of being thrown, and the
-                        // flags below are still reset.
+                        // A failure to fetch or print is shown in an alert instead of being thrown,
+                        // and the flags below are still reset.
                         service.Print(stream, "deliverynote.pdf");
-                    }
-                    catch (Exception error)
-                    {
-                        await Application.Current.MainPage.DisplayAlert("Error", error.Message, "OK");
                     }
                 }
             }
-
-            IsPrintEnabled = true;
-            IsBusy = false;
+            catch (Exception error)
+            {
+                await Application.Current.MainPage.DisplayAlert("Error", error.Message, "OK");
+            }
+            finally
+            {
+                IsPrintEnabled = true;
+                IsBusy = false;
+            }
         }
 
         public async Task ExecuteCallButtonCommand()

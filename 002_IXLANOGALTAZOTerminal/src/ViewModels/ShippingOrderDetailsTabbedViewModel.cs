@@ -167,20 +167,20 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                         if (packages.Count>0)
                         {
                             // Header example: ShipmentID 17 gives "Shipment 17", along with the
-                            // consignor and consignee company names. ShipmentDetails and both
-                            // addresses are dereferenced here.
-                            Packages.Add(new ShipmentPackageGroup(string.Format("Shipment {0}", item.ShipmentID), item.ShipmentDetails.ConsignorAddress.CompanyName, item.ShipmentDetails.ConsigneeAddress.CompanyName, packages));
+                            // consignor and consignee company names; a shipment without details or
+                            // an address gets an empty name.
+                            Packages.Add(new ShipmentPackageGroup(string.Format("Shipment {0}", item.ShipmentID), item.ShipmentDetails?.ConsignorAddress?.CompanyName, item.ShipmentDetails?.ConsigneeAddress?.CompanyName, packages));
                         }
 
                     }
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // Any load error ends the load without a message. The finally block still clears
+                // Any load error ends the load with its message. The finally block still clears
                 // IsBusy, and the lists keep whatever was added before the error.
-                return;
+                await Application.Current.MainPage.DisplayAlert("Error", ex.Message, "OK");
             }
             finally
             {

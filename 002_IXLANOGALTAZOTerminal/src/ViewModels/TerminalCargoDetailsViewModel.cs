@@ -73,21 +73,30 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
             IsBusy = true;
 
-            Cargo cargo = await DataStore.GetCargoDetailsByIDAsync(m_CargoID);
-            
-            // Only a result with a positive ID replaces the details, title and history.
-            if (cargo?.ID > 0)
-            {                
-                CargoDetails = cargo;
-                Title = string.Format("Cargo {0}", cargo.ID);
-                // History gets a new collection rather than being refilled. Its auto-property does
-                // not notify, so the change is raised by hand. The highest transaction ID comes
-                // first.
-                History = new ObservableCollection<CargoTerminalTransactionInfo>(cargo.TerminalTransactions.OrderByDescending(x => x.ID));
-                OnPropertyChanged("History");
-            }
+            try
+            {
+                Cargo cargo = await DataStore.GetCargoDetailsByIDAsync(m_CargoID);
 
-            IsBusy = false;
+                // Only a result with a positive ID replaces the details, title and history.
+                if (cargo?.ID > 0)
+                {
+                    CargoDetails = cargo;
+                    Title = string.Format("Cargo {0}", cargo.ID);
+                    // History gets a new collection rather than being refilled. Its auto-property does
+                    // not notify, so the change is raised by hand. The highest transaction ID comes
+                    // first.
+                    History = new ObservableCollection<CargoTerminalTransactionInfo>(cargo.TerminalTransactions.OrderByDescending(x => x.ID));
+                    OnPropertyChanged("History");
+                }
+            }
+            catch (Exception ex)
+            {
+                await Application.Current.MainPage.DisplayAlert("Error", ex.Message, "OK");
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         public async Task ExecuteOpenCargoCreatePageCommand()
@@ -125,6 +134,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
                     MemoryStream memoryStream = new MemoryStream();
                     stream.CopyTo(memoryStream);
+                    stream.Dispose();
 
                     // The captured image is passed to the platform resize service with 800 and 800
                     // before it is uploaded.
@@ -157,10 +167,19 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
         private async void UploadAttachmentShowToast(CargoDocumentCreateRequest request)
         {
-            DocumentCreateResponse response = await DataStore.PostCreateCargoDocument(request);
+            DocumentCreateResponse response = null;
+            try
+            {
+                response = await DataStore.PostCreateCargoDocument(request);
+            }
+            catch (Exception ex)
+            {
+                // This runs on its own thread, where an escaping exception would end the app.
+                System.Diagnostics.Debug.WriteLine(ex);
+            }
 
-            // A DocumentID above zero counts as a completed upload.
-            if (response.DocumentID>0)
+            // A DocumentID above zero counts as a completed upload; no answer counts as failed.
+            if (response?.DocumentID>0)
             {
                 DependencyService.Get<IMessageService>().ShortAlert("Upload Completed");
             }

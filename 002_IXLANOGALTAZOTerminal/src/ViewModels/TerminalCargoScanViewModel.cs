@@ -52,6 +52,10 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                     // another timer.
                     Device.StartTimer(TimeSpan.FromSeconds(3), () =>
                     {
+                        // Only the message this timer was started for is cleared; a newer message keeps
+                        // its own full time.
+                        if (!ReferenceEquals(m_ErrorMessage, value))
+                            return false;
                         SetProperty(ref m_ErrorMessage, string.Empty);
                         OnPropertyChanged(nameof(IsErrorMessageVisible));
                         return false; // True = Repeat again, False = Stop the timer

@@ -157,6 +157,10 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                     // not go back through this setter and start another timer.
                     Device.StartTimer(System.TimeSpan.FromSeconds(6), delegate
                     {
+                        // Only the message this timer was started for is cleared; a newer message keeps
+                        // its own full time.
+                        if (!ReferenceEquals(m_ErrorMessage, value))
+                            return false;
                         SetProperty(ref m_ErrorMessage, string.Empty, nameof(ErrorMessage));
                         OnPropertyChanged(nameof(IsErrorMessageVisible));
                         return false;
@@ -358,29 +362,37 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                             // dropped without any message.
                             if (int.TryParse(this.ScannedBarcode.Substring("StorageZone:".Length), out int storageZoneID))
                             {                                
-                                TerminalTransactionCommitResponse commitResponse = await this.CommitTerminalTransaction(storageZoneID);
-                                if (commitResponse.IsCommitted)
+                                try
                                 {
-                                    string StorageZone = "Unknown Zone";
-                                    // The zone name comes from the locally loaded zone list. If
-                                    // the ID is not in that list, "Unknown Zone" is shown instead.
-                                    string SelectedZone = TerminalStorageZoneList.FirstOrDefault(x => x.ID == storageZoneID)?.Name;
-                                    if (!string.IsNullOrEmpty(SelectedZone))
+                                    TerminalTransactionCommitResponse commitResponse = await this.CommitTerminalTransaction(storageZoneID);
+                                    if (commitResponse.IsCommitted)
                                     {
-                                        StorageZone = SelectedZone;
+                                        string StorageZone = "Unknown Zone";
+                                        // The zone name comes from the locally loaded zone list. If
+                                        // the ID is not in that list, "Unknown Zone" is shown instead.
+                                        string SelectedZone = TerminalStorageZoneList.FirstOrDefault(x => x.ID == storageZoneID)?.Name;
+                                        if (!string.IsNullOrEmpty(SelectedZone))
+                                        {
+                                            StorageZone = SelectedZone;
+                                        }
+                                        await Application.Current.MainPage.DisplayAlert("Success", "Transaction completed! Cargos with zone: (none) transfered to zone: " + StorageZone, "OK");
+                                        // The transaction is finished, so the whole navigation stack
+                                        // is unwound instead of only this page.
+                                        await Shell.Current.Navigation.PopToRootAsync();
                                     }
-                                    await Application.Current.MainPage.DisplayAlert("Success", "Transaction completed! Cargos with zone: (none) transfered to zone: " + StorageZone, "OK");
-                                    // The transaction is finished, so the whole navigation stack
-                                    // is unwound instead of only this page.
-                                    await Shell.Current.Navigation.PopToRootAsync();
+                                    else if (!string.IsNullOrWhiteSpace(commitResponse.ErrorMessage))
+                                    {
+                                        await Application.Current.MainPage.DisplayAlert("Error", commitResponse.ErrorMessage, "OK");
+                                    }
+                                    else
+                                    {
+                                        await Application.Current.MainPage.DisplayAlert("Error", "Error completing Transaction", "OK");
+                                    }
                                 }
-                                else if (!string.IsNullOrWhiteSpace(commitResponse.ErrorMessage))
+                                catch (System.Exception ex)
                                 {
-                                    await Application.Current.MainPage.DisplayAlert("Error", commitResponse.ErrorMessage, "OK");
-                                }
-                                else
-                                {
-                                    await Application.Current.MainPage.DisplayAlert("Error", "Error completing Transaction", "OK");
+                                    this.ErrorMessage = "EXCEPTION :" + ex.Message;
+                                    this.Vibrate();
                                 }
                             }
                         }
@@ -508,7 +520,17 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 bool result = await Application.Current.MainPage.DisplayAlert("Cancel", "Are you sure you want to cancel the transaction? The transaction will be dropped", "Yes", "No");
                 if (result)
                 {
-                    if (await DataStore.DeleteTerminalTransactionAsync(m_TerminalTransaction.ID))
+                    bool isDeleted = false;
+                    try
+                    {
+                        isDeleted = await DataStore.DeleteTerminalTransactionAsync(m_TerminalTransaction.ID);
+                    }
+                    catch (System.Exception ex)
+                    {
+                        // A call that fails counts as a failed delete.
+                        System.Diagnostics.Debug.WriteLine(ex);
+                    }
+                    if (isDeleted)
                     {
                         await Shell.Current.Navigation.PopAsync();
                     }
@@ -697,6 +719,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                     DependencyService.Get<IMessageService>().ShortAlert("Uploading");
                     var memoryStream = new MemoryStream();
                     stream.CopyTo(memoryStream);
+                    stream.Dispose();
                     // The captured bytes are passed through IMediaService.ResizeImage with 800 by
                     // 800 before being attached.
                     var data = DependencyService.Get<IMediaService>().ResizeImage(memoryStream.ToArray(), 800, 800);
@@ -706,12 +729,10 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                         FileName = photo.FileName,
                         Content = data
                     };
-                    // The upload runs on its own thread, so this command returns and releases
-                    // IsBusy without waiting for the network call.
-                    Thread background_thread = new Thread(() => {
-                        UploadAttachmentShowToast(attachment);
-                    });
-                    background_thread.Start();
+                    // The upload is queued, so this command returns and releases IsBusy without
+                    // waiting for the network call; it runs on the main thread because its reload
+                    // changes the bound lists.
+                    Device.BeginInvokeOnMainThread(() => UploadAttachmentShowToast(attachment));
                 }
             }
             else
@@ -721,14 +742,22 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             IsBusy = false;
         }
         /// <summary>
-        /// Because this is async void, exceptions are not seen by the caller. A returned attachment
-        /// ID above zero counts as success, and the transaction is then reloaded so the new
-        /// attachment is listed.
+        /// Because this is async void, exceptions are not seen by the caller, so a failed request
+        /// counts as a failed upload. A returned attachment ID above zero counts as success, and
+        /// the transaction is then reloaded so the new attachment is listed.
         /// </summary>
         private async void UploadAttachmentShowToast(TerminalTransactionScanLogEntryAttachment attachment)
         {
-            TerminalTransactionScanLogEntryAttachmentCreateResponse Result = await DataStore.PostTerminalTransactionScanLogAttachment(attachment);
-            if (Result.ID > 0)
+            TerminalTransactionScanLogEntryAttachmentCreateResponse Result = null;
+            try
+            {
+                Result = await DataStore.PostTerminalTransactionScanLogAttachment(attachment);
+            }
+            catch (System.Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine(ex);
+            }
+            if (Result?.ID > 0)
             {
                 DependencyService.Get<IMessageService>().ShortAlert("Upload Completed");
                 await UpdateTransaction();

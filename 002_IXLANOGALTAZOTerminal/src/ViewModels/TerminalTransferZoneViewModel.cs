@@ -133,6 +133,10 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                     // both notifications itself.
                     Device.StartTimer(TimeSpan.FromSeconds(6), () =>
                     {
+                        // Only the message this timer was started for is cleared; a newer message keeps
+                        // its own full time.
+                        if (!ReferenceEquals(m_ErrorMessage, value))
+                            return false;
                         SetProperty(ref m_ErrorMessage, string.Empty);
                         OnPropertyChanged(nameof(IsErrorMessageVisible));
                         return false;
@@ -295,34 +299,42 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                         // the scanned barcode is still cleared below.
                         if (int.TryParse(ScannedBarcode.Substring("StorageZone:".Length), out int storageZoneID))
                         {
-                            TerminalTransactionCommitResponse response = await CommitTerminalTransaction(storageZoneID);
+                            try
+                            {
+                                TerminalTransactionCommitResponse response = await CommitTerminalTransaction(storageZoneID);
 
-                            if (response.IsCommitted)
-                            {
-                                // A zone missing from TerminalStorageZoneList still commits; the
-                                // alert then shows an empty name.
-                                var storageZoneName = TerminalStorageZoneList.FirstOrDefault(x => x.ID == storageZoneID)?.Name ?? "";
-                                await Application.Current.MainPage.DisplayAlert(
-                                                            "Success",
-                                                            "Transaction completed! Transfered cargo to zone: " + storageZoneName,
-                                                            "OK");
-                                // After a commit the transaction is finished, so the whole
-                                // navigation stack is unwound, not just this page.
-                                await Shell.Current.Navigation.PopToRootAsync();
+                                if (response.IsCommitted)
+                                {
+                                    // A zone missing from TerminalStorageZoneList still commits; the
+                                    // alert then shows an empty name.
+                                    var storageZoneName = TerminalStorageZoneList.FirstOrDefault(x => x.ID == storageZoneID)?.Name ?? "";
+                                    await Application.Current.MainPage.DisplayAlert(
+                                                                "Success",
+                                                                "Transaction completed! Transfered cargo to zone: " + storageZoneName,
+                                                                "OK");
+                                    // After a commit the transaction is finished, so the whole
+                                    // navigation stack is unwound, not just this page.
+                                    await Shell.Current.Navigation.PopToRootAsync();
+                                }
+                                else if (!string.IsNullOrWhiteSpace(response.ErrorMessage))
+                                {
+                                    await Application.Current.MainPage.DisplayAlert(
+                                               "Error",
+                                               response.ErrorMessage,
+                                               "OK");
+                                }
+                                else
+                                {
+                                    await Application.Current.MainPage.DisplayAlert(
+                                               "Error",
+                                               "Error completing Transaction",
+                                               "OK");
+                                }
                             }
-                            else if (!string.IsNullOrWhiteSpace(response.ErrorMessage))
+                            catch (Exception ex)
                             {
-                                await Application.Current.MainPage.DisplayAlert(
-                                           "Error",
-                                           response.ErrorMessage,
-                                           "OK");
-                            }
-                            else
-                            {
-                                await Application.Current.MainPage.DisplayAlert(
-                                           "Error",
-                                           "Error completing Transaction",
-                                           "OK");
+                                ErrorMessage = "EXCEPTION :" + ex.Message;
+                                Vibrate();
                             }
                         }
                     }
@@ -477,9 +489,18 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             }
 
             // Remove the Terminal Transaction from the DB first.
-            bool isDeletedTransaction = await  DataStore.DeleteTerminalTransactionAsync(TerminalTransaction.ID);
+            bool isDeletedTransaction = false;
+            try
+            {
+                isDeletedTransaction = await  DataStore.DeleteTerminalTransactionAsync(TerminalTransaction.ID);
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine(ex);
+            }
 
-            // The page is left in both cases. A failed delete is only reported to the user.
+            // The page is left in both cases. A failed delete, or a call that fails, is only
+            // reported to the user.
             if (isDeletedTransaction)
             { 
                 // Then leave the page
@@ -606,7 +627,14 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             }
 
             IsRefreshing = true;
-            await UpdateTransaction();
+            try
+            {
+                await UpdateTransaction();
+            }
+            catch (Exception ex)
+            {
+                ErrorMessage = "EXCEPTION :" + ex.Message;
+            }
             // UpdateTransaction refreshes the info only on success. This call also refreshes it
             // after a failed fetch.
             UpdateBufferInfo();

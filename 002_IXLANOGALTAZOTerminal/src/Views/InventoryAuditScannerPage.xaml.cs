@@ -98,18 +98,23 @@ namespace IXLANO.GALTAZO.Terminal.Views
         // Capture the scanned data and pass it on to the view model
         private void ScannedDataCollected(object sender, StatusEventArgs a_status)
         {
-            m_ViewModel.ScannedBarcode = string.Empty;
+            // Scanners deliver on their own thread; the page's controls and the view model are
+            // touched on the main thread.
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                m_ViewModel.ScannedBarcode = string.Empty;
 
-            var barcode = new Barcode(a_status.Data, a_status.BarcodeType);
-            // Scanner data may carry CR/LF terminators; they are stripped so buffered barcodes
-            // match typed ones.
-            barcode.Data = barcode.Data.Replace("\r", string.Empty).Replace("\n", string.Empty);
-            var barcodeText = barcode.Data;
+                var barcode = new Barcode(a_status.Data, a_status.BarcodeType);
+                // Scanner data may carry CR/LF terminators; they are stripped so buffered barcodes
+                // match typed ones.
+                barcode.Data = barcode.Data.Replace("\r", string.Empty).Replace("\n", string.Empty);
+                var barcodeText = barcode.Data;
 
-            m_ViewModel.ScannedBarcode = barcodeText;
-            // Raising Completed sends scanned codes down the same path as a typed entry, so both
-            // are buffered in one place.
-            barcodeEntry.SendCompleted();
+                m_ViewModel.ScannedBarcode = barcodeText;
+                // Raising Completed sends scanned codes down the same path as a typed entry, so both
+                // are buffered in one place.
+                barcodeEntry.SendCompleted();
+            });
         }
 
         void BarcodeEntry_Completed(object sender, EventArgs e)

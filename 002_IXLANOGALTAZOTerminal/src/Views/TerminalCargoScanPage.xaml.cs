@@ -79,22 +79,27 @@ namespace IXLANO.GALTAZO.Terminal.Views
 
         private void ScannedDataCollected(object sender, StatusEventArgs a_status)
         {
-            // Cleared first so the bound entry sees a change even when the same code is scanned
-            // twice in a row.
-            m_ViewModel.ScannedBarcode = string.Empty;
+            // Scanners deliver on their own thread; the page's controls and the view model are
+            // touched on the main thread.
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                // Cleared first so the bound entry sees a change even when the same code is scanned
+                // twice in a row.
+                m_ViewModel.ScannedBarcode = string.Empty;
 
-            Barcode barcode = new Barcode(a_status.Data, a_status.BarcodeType);
-            // Scanners may append CR/LF terminators; stripping them keeps the code equal to what
-            // manual entry would produce.
-            barcode.Data = barcode.Data.Replace("\r", string.Empty).Replace("\n", string.Empty);
+                Barcode barcode = new Barcode(a_status.Data, a_status.BarcodeType);
+                // Scanners may append CR/LF terminators; stripping them keeps the code equal to what
+                // manual entry would produce.
+                barcode.Data = barcode.Data.Replace("\r", string.Empty).Replace("\n", string.Empty);
             
-            string Barcode = barcode.Data;
+                string Barcode = barcode.Data;
 
-            m_ViewModel.ScannedBarcode = Barcode;
+                m_ViewModel.ScannedBarcode = Barcode;
 
-            // Routes scanner input through the same Completed handler as manual entry, so both
-            // share one path into the view model.
-            barcodeEntry.SendCompleted();
+                // Routes scanner input through the same Completed handler as manual entry, so both
+                // share one path into the view model.
+                barcodeEntry.SendCompleted();
+            });
         }      
 
         private void BarcodeEntry_Completed(object sender, System.EventArgs e)

@@ -139,7 +139,9 @@ namespace IXLANO.GALTAZO.Terminal.Views
                 FontSize = 30,
                 TextColor = primary,
                 WidthRequest = 55,
-                BackgroundColor = Color.Transparent
+                BackgroundColor = Color.Transparent,
+                // The icon only shows; a tap on it passes through to zoneGrid's recogniser.
+                InputTransparent = true
             };
             Grid.SetColumn(zoneButton, 0);
             zoneGrid.Children.Add(zoneButton);

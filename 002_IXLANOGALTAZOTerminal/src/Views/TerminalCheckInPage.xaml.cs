@@ -225,62 +225,67 @@ namespace IXLANO.GALTAZO.Terminal.Views
         /// Scanner callback. It either assigns a zone to the selected scan log or feeds a parcel
         /// code into the barcode entry.
         /// </summary>
-        async void ScannedDataCollected(object sender, StatusEventArgs a_status)
+        void ScannedDataCollected(object sender, StatusEventArgs a_status)
         {
-            if (isZoneSelectMode)
+            // Scanners deliver on their own thread; the page's controls and the view model are
+            // touched on the main thread.
+            Device.BeginInvokeOnMainThread(async () =>
             {
-                var barcode = new Barcode(a_status.Data, a_status.BarcodeType);
-                // Scanners can add CR or LF to the data. These are stripped before the prefix
-                // match and before the data goes into the entry.
-                barcode.Data = barcode.Data.Replace("\r", string.Empty).Replace("\n", string.Empty);
-                var scannedBarcode = barcode.Data;
-                if (isBusy) return;
-
-                isBusy = true;
-                // Zone barcodes look like "StorageZone:<id>". For example, "StorageZone:12" gives
-                // id 12, which must match an ID in TerminalStorageZoneList. A non-numeric suffix
-                // is treated as an unknown barcode.
-                if (scannedBarcode.StartsWith("StorageZone:") && int.TryParse(scannedBarcode.Substring("StorageZone:".Length), out int storageZoneID))
+                if (isZoneSelectMode)
                 {
-                    var SelectedZone = m_ViewModel.TerminalStorageZoneList.FirstOrDefault(x => x.ID == storageZoneID);
-                    if (SelectedZone != null)
+                    var barcode = new Barcode(a_status.Data, a_status.BarcodeType);
+                    // Scanners can add CR or LF to the data. These are stripped before the prefix
+                    // match and before the data goes into the entry.
+                    barcode.Data = barcode.Data.Replace("\r", string.Empty).Replace("\n", string.Empty);
+                    var scannedBarcode = barcode.Data;
+                    if (isBusy) return;
+
+                    isBusy = true;
+                    // Zone barcodes look like "StorageZone:<id>". For example, "StorageZone:12" gives
+                    // id 12, which must match an ID in TerminalStorageZoneList. A non-numeric suffix
+                    // is treated as an unknown barcode.
+                    if (scannedBarcode.StartsWith("StorageZone:") && int.TryParse(scannedBarcode.Substring("StorageZone:".Length), out int storageZoneID))
                     {
-                        if (await DisplayAlert("Confirm", $"Change cargo target zone to {SelectedZone.Name}", "Yes", "No"))
+                        var SelectedZone = m_ViewModel.TerminalStorageZoneList.FirstOrDefault(x => x.ID == storageZoneID);
+                        if (SelectedZone != null)
                         {
-                            // The view model reads SelectedStorageZone when it sets the target
-                            // zone, so it is set before the call.
-                            m_ViewModel.SelectedStorageZone = SelectedZone;
-                            await m_ViewModel.SetScanLogTargetZone(SelectedScanLogID);
-                            // Losing focus raises Unfocused, which ends zone select mode after a
-                            // confirmed change.
-                            StorageZonePicker.Unfocus();
-                            StorageZonePicker.SelectedIndex = -1;
+                            if (await DisplayAlert("Confirm", $"Change cargo target zone to {SelectedZone.Name}", "Yes", "No"))
+                            {
+                                // The view model reads SelectedStorageZone when it sets the target
+                                // zone, so it is set before the call.
+                                m_ViewModel.SelectedStorageZone = SelectedZone;
+                                await m_ViewModel.SetScanLogTargetZone(SelectedScanLogID);
+                                // Losing focus raises Unfocused, which ends zone select mode after a
+                                // confirmed change.
+                                StorageZonePicker.Unfocus();
+                                StorageZonePicker.SelectedIndex = -1;
+                            }
+                        }
+                        else
+                        {
+                            DependencyService.Get<IMessageService>().LongAlert($"Unknown Storage Zone");
                         }
                     }
                     else
                     {
-                        DependencyService.Get<IMessageService>().LongAlert($"Unknown Storage Zone");
+                        DependencyService.Get<IMessageService>().LongAlert($"Couldn't Identify Storage Zone From Barcode");
                     }
+                    isBusy = false;
                 }
                 else
                 {
-                    DependencyService.Get<IMessageService>().LongAlert($"Couldn't Identify Storage Zone From Barcode");
+                    // Clearing the value first means a repeat scan of the same code still raises a
+                    // property change.
+                    m_ViewModel.ScannedBarcode = string.Empty;
+                    var barcode = new Barcode(a_status.Data, a_status.BarcodeType);
+                    barcode.Data = barcode.Data.Replace("\r", string.Empty).Replace("\n", string.Empty);
+                    var scannedBarcode = barcode.Data;
+                    m_ViewModel.ScannedBarcode = scannedBarcode;
+                    // Goes through the entry's Completed handler, so scanned and typed codes follow
+                    // the same path.
+                    barcodeEntry.SendCompleted();
                 }
-                isBusy = false;
-            }
-            else
-            {
-                // Clearing the value first means a repeat scan of the same code still raises a
-                // property change.
-                m_ViewModel.ScannedBarcode = string.Empty;
-                var barcode = new Barcode(a_status.Data, a_status.BarcodeType);
-                barcode.Data = barcode.Data.Replace("\r", string.Empty).Replace("\n", string.Empty);
-                var scannedBarcode = barcode.Data;
-                m_ViewModel.ScannedBarcode = scannedBarcode;
-                // Goes through the entry's Completed handler, so scanned and typed codes follow
-                // the same path.
-                barcodeEntry.SendCompleted();
-            }
+            });
         }
 
         void BarcodeEntry_Completed(object sender, EventArgs e)

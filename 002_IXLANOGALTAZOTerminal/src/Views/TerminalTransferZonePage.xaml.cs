@@ -117,17 +117,22 @@ namespace IXLANO.GALTAZO.Terminal.Views
 
         private void ScannedDataCollected(object sender, StatusEventArgs a_status)
         {
-            m_ViewModel.ScannedBarcode = string.Empty;
-            var barcode = new Barcode(a_status.Data, a_status.BarcodeType);
-            // Strips carriage returns and line feeds that the scanner may append, so only the bare
-            // code is stored and sent.
-            barcode.Data = barcode.Data.Replace("\r", string.Empty).Replace("\n", string.Empty);
-            var data = barcode.Data;
-            m_ViewModel.ScannedBarcode = data;
-            // Raises the entry's Completed event. A scan then reaches the buffer through
-            // BarcodeEntry_Completed, the same path as typed input.
-            barcodeEntry.SendCompleted();
-            StorageZonePicker.Unfocus();
+            // Scanners deliver on their own thread; the page's controls and the view model are
+            // touched on the main thread.
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                m_ViewModel.ScannedBarcode = string.Empty;
+                var barcode = new Barcode(a_status.Data, a_status.BarcodeType);
+                // Strips carriage returns and line feeds that the scanner may append, so only the bare
+                // code is stored and sent.
+                barcode.Data = barcode.Data.Replace("\r", string.Empty).Replace("\n", string.Empty);
+                var data = barcode.Data;
+                m_ViewModel.ScannedBarcode = data;
+                // Raises the entry's Completed event. A scan then reaches the buffer through
+                // BarcodeEntry_Completed, the same path as typed input.
+                barcodeEntry.SendCompleted();
+                StorageZonePicker.Unfocus();
+            });
         }
 
         private void BarcodeEntry_Completed(object sender, EventArgs e)
