@@ -28,12 +28,23 @@ namespace IXLANO.GALTAZO.Terminal.Tests
 
         public string Url { get; }
 
-        public GaltazoApiServer()
+        public int Port { get; }
+
+        /// <summary>On a free port, or on the given one (a back end that comes back).</summary>
+        public GaltazoApiServer() : this(0)
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+        }
+
+        public GaltazoApiServer(int port)
+        {
+            if (port == 0)
+            {
+                TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                listener.Stop();
+            }
+            Port = port;
             Url = "http://127.0.0.1:" + port;
 
             ProcessStartInfo start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")

@@ -19,6 +19,7 @@ namespace IXLANO.GALTAZO.Terminal.Tests
         private readonly StringBuilder m_Transcript = new StringBuilder();
         private GaltazoApiServer m_Server;
         private Process m_Host;
+        private int m_StoppedPort;
 
         protected JobTestBase()
         {
@@ -193,8 +194,15 @@ namespace IXLANO.GALTAZO.Terminal.Tests
         /// <summary>The back end goes away, as on a network failure: every later call of the app fails.</summary>
         protected void StopBackEnd()
         {
+            m_StoppedPort = m_Server.Port;
             m_Server.Dispose();
             m_Server = null;
+        }
+
+        /// <summary>The back end comes back at the same address, over fresh sample data.</summary>
+        protected void RestartBackEnd()
+        {
+            m_Server = new GaltazoApiServer(m_StoppedPort);
         }
 
         /// <summary>A fresh device: the endpoint configured, then the user logged in (Bookings tab).</summary>

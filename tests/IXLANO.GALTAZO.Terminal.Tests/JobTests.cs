@@ -56,6 +56,19 @@ namespace IXLANO.GALTAZO.Terminal.Tests
 
             Start();
             See("(LoginPage)", "Connected to: " + Endpoint);
+
+            // A connection test that can't reach the back end keeps the endpoint that worked.
+            Tap("Configure Connection");
+            StopBackEnd();
+            TypeEntry(0, "other-endpoint");
+            Tap("<Save and Test>");
+            See("Connection refused");
+            RestartBackEnd();
+            Tap("<Cancel>");
+            Type("(Username)", "anna");
+            Type("(Password)", "anna123");
+            Tap("<Login>");
+            See("(LoadingBaysPage)");
         }
 
         [Fact]
@@ -271,6 +284,12 @@ namespace IXLANO.GALTAZO.Terminal.Tests
             See("[toast] Uploading", "[toast] Upload Completed");
             Run("refresh");
             Assert.Matches(new Regex(@"\n\s+1$", RegexOptions.Multiline), Row("PKG1003001"));
+
+            // An upload that can't reach the back end is told as failed.
+            StopBackEnd();
+            Tap("<(icon camera)>", "PKG1003001");
+            Run("photo " + photo);
+            See("[toast] Upload Failed");
         }
 
         [Fact]
@@ -386,6 +405,14 @@ namespace IXLANO.GALTAZO.Terminal.Tests
             Run("scan CG00000303");
             See("=== Cargo 303 ===", "Zone:  |  B - Racks", "Tag:  |  CG00000303");
             Assert.True(Screen.IndexOf("8003  |  Zone Transfer") < Screen.IndexOf("8002  |  Entry"), "history newest first" + Tail());
+
+            // A photo of the cargo whose upload can't reach the back end is told as failed.
+            string photo = Path.Combine(DataDirectory, "cargo.png");
+            File.WriteAllBytes(photo, Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg=="));
+            StopBackEnd();
+            Tap("(icon camera)");
+            Run("photo " + photo);
+            See("[toast] Upload Failed");
         }
 
         [Fact]
