@@ -30,12 +30,15 @@ namespace IXLANO.GALTAZO.Terminal.Tests
 
         public int Port { get; }
 
-        /// <summary>On a free port, or on the given one (a back end that comes back).</summary>
         public GaltazoApiServer() : this(0)
         {
         }
 
-        public GaltazoApiServer(int port)
+        /// <summary>A back end that comes back on the port of one that went away.</summary>
+        public static GaltazoApiServer OnPort(int port) => new GaltazoApiServer(port);
+
+        /// <summary>On a free port, or on the given one.</summary>
+        private GaltazoApiServer(int port)
         {
             if (port == 0)
             {

@@ -202,7 +202,7 @@ namespace IXLANO.GALTAZO.Terminal.Tests
         /// <summary>The back end comes back at the same address, over fresh sample data.</summary>
         protected void RestartBackEnd()
         {
-            m_Server = new GaltazoApiServer(m_StoppedPort);
+            m_Server = GaltazoApiServer.OnPort(m_StoppedPort);
         }
 
         /// <summary>A fresh device: the endpoint configured, then the user logged in (Bookings tab).</summary>
