@@ -440,7 +440,8 @@ namespace IXLANO.GALTAZO.Terminal.Tests
             Run("scan CG00000302");
             StopBackEnd();
             Run("scan StorageZone:11");
-            See("EXCEPTION :");
+            See("Connection refused");
+            Answer("OK");
             Run("refresh");
             See("EXCEPTION :");
             Run("back");
@@ -494,7 +495,7 @@ namespace IXLANO.GALTAZO.Terminal.Tests
             Run("scan CG00000301");
             StopBackEnd();
             Run("scan StorageZone:11");
-            See("EXCEPTION :");
+            See("Connection refused");
         }
 
         [Fact]

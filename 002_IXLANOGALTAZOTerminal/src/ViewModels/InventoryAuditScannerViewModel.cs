@@ -283,34 +283,26 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                                 }
                             }
                             
-                            try
+                            TerminalTransactionCommitResponse result = await CommitTerminalTransaction();
+
+                            if (result.IsCommitted)
                             {
-                                TerminalTransactionCommitResponse result = await CommitTerminalTransaction();
 
-                                if (result.IsCommitted)
+                                await Application.Current.MainPage.DisplayAlert("Success", "Transaction completed!", "OK");
+                                // Pops to the root, so no page of the finished audit remains in
+                                // the stack.
+                                await Shell.Current.Navigation.PopToRootAsync();
+                            }
+                            else
+                            {
+                                if (!String.IsNullOrWhiteSpace(result.ErrorMessage))
                                 {
-
-                                    await Application.Current.MainPage.DisplayAlert("Success", "Transaction completed!", "OK");
-                                    // Pops to the root, so no page of the finished audit remains in
-                                    // the stack.
-                                    await Shell.Current.Navigation.PopToRootAsync();
+                                    await Application.Current.MainPage.DisplayAlert("Error", result.ErrorMessage, "OK");
                                 }
                                 else
                                 {
-                                    if (!String.IsNullOrWhiteSpace(result.ErrorMessage))
-                                    {
-                                        await Application.Current.MainPage.DisplayAlert("Error", result.ErrorMessage, "OK");
-                                    }
-                                    else
-                                    {
-                                        await Application.Current.MainPage.DisplayAlert("Error", "Error completing Transaction", "OK");
-                                    }
+                                    await Application.Current.MainPage.DisplayAlert("Error", "Error completing Transaction", "OK");
                                 }
-                            }
-                            catch (Exception ex)
-                            {
-                                ErrorMessage = "EXCEPTION :" + ex.Message;
-                                Vibrate();
                             }
                         }
                     }
@@ -549,7 +541,16 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 TerminalTransactionID = m_TerminalTransaction.ID
             };
 
-            TerminalTransactionCommitResponse result = await DataStore.CommitTerminalTransaction(request);
+            TerminalTransactionCommitResponse result;
+            try
+            {
+                // No answer, or a call that fails, comes back as a commit that did not happen.
+                result = await DataStore.CommitTerminalTransaction(request) ?? new TerminalTransactionCommitResponse();
+            }
+            catch (Exception ex)
+            {
+                result = new TerminalTransactionCommitResponse { ErrorMessage = ex.Message };
+            }
 
             return result;
         }

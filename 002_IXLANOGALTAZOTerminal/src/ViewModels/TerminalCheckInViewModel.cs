@@ -362,37 +362,29 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                             // dropped without any message.
                             if (int.TryParse(this.ScannedBarcode.Substring("StorageZone:".Length), out int storageZoneID))
                             {                                
-                                try
+                                TerminalTransactionCommitResponse commitResponse = await this.CommitTerminalTransaction(storageZoneID);
+                                if (commitResponse.IsCommitted)
                                 {
-                                    TerminalTransactionCommitResponse commitResponse = await this.CommitTerminalTransaction(storageZoneID);
-                                    if (commitResponse.IsCommitted)
+                                    string StorageZone = "Unknown Zone";
+                                    // The zone name comes from the locally loaded zone list. If
+                                    // the ID is not in that list, "Unknown Zone" is shown instead.
+                                    string SelectedZone = TerminalStorageZoneList.FirstOrDefault(x => x.ID == storageZoneID)?.Name;
+                                    if (!string.IsNullOrEmpty(SelectedZone))
                                     {
-                                        string StorageZone = "Unknown Zone";
-                                        // The zone name comes from the locally loaded zone list. If
-                                        // the ID is not in that list, "Unknown Zone" is shown instead.
-                                        string SelectedZone = TerminalStorageZoneList.FirstOrDefault(x => x.ID == storageZoneID)?.Name;
-                                        if (!string.IsNullOrEmpty(SelectedZone))
-                                        {
-                                            StorageZone = SelectedZone;
-                                        }
-                                        await Application.Current.MainPage.DisplayAlert("Success", "Transaction completed! Cargos with zone: (none) transfered to zone: " + StorageZone, "OK");
-                                        // The transaction is finished, so the whole navigation stack
-                                        // is unwound instead of only this page.
-                                        await Shell.Current.Navigation.PopToRootAsync();
+                                        StorageZone = SelectedZone;
                                     }
-                                    else if (!string.IsNullOrWhiteSpace(commitResponse.ErrorMessage))
-                                    {
-                                        await Application.Current.MainPage.DisplayAlert("Error", commitResponse.ErrorMessage, "OK");
-                                    }
-                                    else
-                                    {
-                                        await Application.Current.MainPage.DisplayAlert("Error", "Error completing Transaction", "OK");
-                                    }
+                                    await Application.Current.MainPage.DisplayAlert("Success", "Transaction completed! Cargos with zone: (none) transfered to zone: " + StorageZone, "OK");
+                                    // The transaction is finished, so the whole navigation stack
+                                    // is unwound instead of only this page.
+                                    await Shell.Current.Navigation.PopToRootAsync();
                                 }
-                                catch (System.Exception ex)
+                                else if (!string.IsNullOrWhiteSpace(commitResponse.ErrorMessage))
                                 {
-                                    this.ErrorMessage = "EXCEPTION :" + ex.Message;
-                                    this.Vibrate();
+                                    await Application.Current.MainPage.DisplayAlert("Error", commitResponse.ErrorMessage, "OK");
+                                }
+                                else
+                                {
+                                    await Application.Current.MainPage.DisplayAlert("Error", "Error completing Transaction", "OK");
                                 }
                             }
                         }
@@ -615,7 +607,16 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             {
                 commitRequest.CargoTransferDestinationTerminalStorageZoneID = StorageZoneID;
             }            
-            TerminalTransactionCommitResponse commitResponse = await DataStore.CommitTerminalTransaction(commitRequest);
+            TerminalTransactionCommitResponse commitResponse;
+            try
+            {
+                // No answer, or a call that fails, comes back as a commit that did not happen.
+                commitResponse = await DataStore.CommitTerminalTransaction(commitRequest) ?? new TerminalTransactionCommitResponse();
+            }
+            catch (System.Exception ex)
+            {
+                commitResponse = new TerminalTransactionCommitResponse { ErrorMessage = ex.Message };
+            }
             if (commitResponse.IsCommitted)
             {
                 this.OrderID = commitResponse.ShippingOrderID;

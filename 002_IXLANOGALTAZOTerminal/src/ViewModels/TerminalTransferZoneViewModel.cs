@@ -299,42 +299,34 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                         // the scanned barcode is still cleared below.
                         if (int.TryParse(ScannedBarcode.Substring("StorageZone:".Length), out int storageZoneID))
                         {
-                            try
-                            {
-                                TerminalTransactionCommitResponse response = await CommitTerminalTransaction(storageZoneID);
+                            TerminalTransactionCommitResponse response = await CommitTerminalTransaction(storageZoneID);
 
-                                if (response.IsCommitted)
-                                {
-                                    // A zone missing from TerminalStorageZoneList still commits; the
-                                    // alert then shows an empty name.
-                                    var storageZoneName = TerminalStorageZoneList.FirstOrDefault(x => x.ID == storageZoneID)?.Name ?? "";
-                                    await Application.Current.MainPage.DisplayAlert(
-                                                                "Success",
-                                                                "Transaction completed! Transfered cargo to zone: " + storageZoneName,
-                                                                "OK");
-                                    // After a commit the transaction is finished, so the whole
-                                    // navigation stack is unwound, not just this page.
-                                    await Shell.Current.Navigation.PopToRootAsync();
-                                }
-                                else if (!string.IsNullOrWhiteSpace(response.ErrorMessage))
-                                {
-                                    await Application.Current.MainPage.DisplayAlert(
-                                               "Error",
-                                               response.ErrorMessage,
-                                               "OK");
-                                }
-                                else
-                                {
-                                    await Application.Current.MainPage.DisplayAlert(
-                                               "Error",
-                                               "Error completing Transaction",
-                                               "OK");
-                                }
-                            }
-                            catch (Exception ex)
+                            if (response.IsCommitted)
                             {
-                                ErrorMessage = "EXCEPTION :" + ex.Message;
-                                Vibrate();
+                                // A zone missing from TerminalStorageZoneList still commits; the
+                                // alert then shows an empty name.
+                                var storageZoneName = TerminalStorageZoneList.FirstOrDefault(x => x.ID == storageZoneID)?.Name ?? "";
+                                await Application.Current.MainPage.DisplayAlert(
+                                                            "Success",
+                                                            "Transaction completed! Transfered cargo to zone: " + storageZoneName,
+                                                            "OK");
+                                // After a commit the transaction is finished, so the whole
+                                // navigation stack is unwound, not just this page.
+                                await Shell.Current.Navigation.PopToRootAsync();
+                            }
+                            else if (!string.IsNullOrWhiteSpace(response.ErrorMessage))
+                            {
+                                await Application.Current.MainPage.DisplayAlert(
+                                           "Error",
+                                           response.ErrorMessage,
+                                           "OK");
+                            }
+                            else
+                            {
+                                await Application.Current.MainPage.DisplayAlert(
+                                           "Error",
+                                           "Error completing Transaction",
+                                           "OK");
                             }
                         }
                     }
@@ -596,7 +588,15 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 transactionCommitReq.CargoTransferDestinationTerminalStorageZoneID = SelectedStorageZone.ID;
             }
 
-            return await DataStore.CommitTerminalTransaction(transactionCommitReq);
+            try
+            {
+                // No answer, or a call that fails, comes back as a commit that did not happen.
+                return await DataStore.CommitTerminalTransaction(transactionCommitReq) ?? new TerminalTransactionCommitResponse();
+            }
+            catch (Exception ex)
+            {
+                return new TerminalTransactionCommitResponse { ErrorMessage = ex.Message };
+            }
 
         }
 
