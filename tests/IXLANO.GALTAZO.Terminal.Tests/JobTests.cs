@@ -338,6 +338,11 @@ namespace IXLANO.GALTAZO.Terminal.Tests
             See("=== Order 1001 Details ===", "Consignor: Brightline Foods");
             Run("tab Packages");
             See("PKG1001001", "PKG1001002");
+
+            // A reload that can't reach the back end says so.
+            StopBackEnd();
+            Run("refresh");
+            See("Connection refused");
         }
 
         [Fact]
