@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
-using System.Threading;
 using System.Threading.Tasks;
 using System.Globalization;
 using System.IO;
