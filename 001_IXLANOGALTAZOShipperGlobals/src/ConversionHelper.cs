@@ -449,7 +449,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals
 
         #region ByteToString Converter...
         /// <summary>
-        /// Reverses As using the default byte, then reads the result as UTF-8.
+        /// Reverses XorBytes using the default byte, then reads the result as UTF-8.
         /// </summary>
         internal static string Restore(this byte[] value)
         {
@@ -457,37 +457,37 @@ namespace IXLANO.GALTAZO.Shipper.Globals
             {
                 throw new System.ArgumentNullException("value");
             }
-            return System.Text.Encoding.UTF8.GetString(As(value, 0));
+            return System.Text.Encoding.UTF8.GetString(XorBytes(value, 0));
         }
         /// <summary>
         /// Decodes or Encodes the byte-array you pass in.
         /// </summary>
-        /// <param name="d">The byte[] which to decode or encode.</param>
-        /// <param name="b">Over this the bytes get DBXorend, if this value is 0 then the default value is used.</param>
+        /// <param name="data">The byte[] which to decode or encode.</param>
+        /// <param name="key">The byte each byte is XORed with; if this value is 0 then the default value is used.</param>
         /// <returns>The decode or encoded value.</returns>
-        private static byte[] As(byte[] d, byte b = (byte)0)
+        private static byte[] XorBytes(byte[] data, byte key = 0)
         {
             // XOR with 0 would leave the bytes unchanged, so 0 selects the default byte instead.
-            if (b == (byte)0)
+            if (key == 0)
             {
-                b = (byte)0xB5;
+                key = 0xB5;
             }
-            if (d == null)
+            if (data == null)
             {
-                return d;
+                return data;
             }
-            if (d.Length == 0)
+            if (data.Length == 0)
             {
-                return d;
+                return data;
             }
-            // The result goes into a new array, so the input stays unchanged. Applying As twice
+            // The result goes into a new array, so the input stays unchanged. Applying XorBytes twice
             // with the same byte restores the original.
-            var c = new byte[d.Length];
-            for (var i = 0; i < d.Length; i++)
+            var result = new byte[data.Length];
+            for (var i = 0; i < data.Length; i++)
             {
-                c[i] = Convert.ToByte(d[i] ^ b);
+                result[i] = Convert.ToByte(data[i] ^ key);
             }
-            return c;
+            return result;
         }
         #endregion
     }

@@ -39,7 +39,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals
         /// With a wrong key or corrupted data, the padding check usually throws a
         /// CryptographicException when the stream closes.
         /// </summary>
-        public static byte[] RC2Decrypt(byte[] outputData, byte[] key, byte[] iv)
+        public static byte[] RC2Decrypt(byte[] encryptedData, byte[] key, byte[] iv)
         {
             using (RC2 crypt = RC2.Create())
             {
@@ -49,7 +49,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals
                 {
                     using (CryptoStream ost = new CryptoStream(memOut, crypt.CreateDecryptor(), CryptoStreamMode.Write))
                     {
-                        ost.Write(outputData, 0, outputData.Length);
+                        ost.Write(encryptedData, 0, encryptedData.Length);
                         ost.Close();
                     }
                     return memOut.ToArray();
@@ -79,7 +79,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals
                 }
             }
         }
-        public static byte[] RijndaelDecrypt(byte[] outputData, byte[] key, byte[] iv)
+        public static byte[] RijndaelDecrypt(byte[] encryptedData, byte[] key, byte[] iv)
         {
             using (var crypt = Rijndael.Create())
             {
@@ -89,7 +89,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals
                 {
                     using (var ost = new CryptoStream(memOut, crypt.CreateDecryptor(), CryptoStreamMode.Write))
                     {
-                        ost.Write(outputData, 0, outputData.Length);
+                        ost.Write(encryptedData, 0, encryptedData.Length);
                         ost.Close();
                     }
                     return memOut.ToArray();
@@ -119,7 +119,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals
                 }
             }
         }
-        public static byte[] DESDecrypt(byte[] outputData, byte[] key, byte[] iv)
+        public static byte[] DESDecrypt(byte[] encryptedData, byte[] key, byte[] iv)
         {
             using (var crypt = DES.Create())
             {
@@ -129,7 +129,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals
                 {
                     using (var ost = new CryptoStream(memOut, crypt.CreateDecryptor(), CryptoStreamMode.Write))
                     {
-                        ost.Write(outputData, 0, outputData.Length);
+                        ost.Write(encryptedData, 0, encryptedData.Length);
                         ost.Close();
                     }
                     return memOut.ToArray();
@@ -159,7 +159,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals
                 }
             }
         }
-        public static byte[] TripleDESDecrypt(byte[] outputData, byte[] key, byte[] iv)
+        public static byte[] TripleDESDecrypt(byte[] encryptedData, byte[] key, byte[] iv)
         {
             using (var crypt = TripleDES.Create())
             {
@@ -169,7 +169,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals
                 {
                     using (var ost = new CryptoStream(memOut, crypt.CreateDecryptor(), CryptoStreamMode.Write))
                     {
-                        ost.Write(outputData, 0, outputData.Length);
+                        ost.Write(encryptedData, 0, encryptedData.Length);
                         ost.Close();
                     }
                     return memOut.ToArray();
@@ -272,13 +272,11 @@ namespace IXLANO.GALTAZO.Shipper.Globals
         /// </summary>
         public static string Decrypt(string str, SymmetricEncryptionAlgorithm algorithm, string pwd)
         {
-            var output = Decrypt(Convert.FromBase64String(str), algorithm, pwd);
-            return Encoding.Unicode.GetString(output);
+            return Encoding.Unicode.GetString(Decrypt(Convert.FromBase64String(str), algorithm, pwd));
         }
         public static string Decrypt(string str, SymmetricEncryptionAlgorithm algorithm, byte[] token)
         {
-            var output = Decrypt(Convert.FromBase64String(str), algorithm, token);
-            return Encoding.Unicode.GetString(output);
+            return Encoding.Unicode.GetString(Decrypt(Convert.FromBase64String(str), algorithm, token));
         }
         /// <summary>
         /// Must match Encrypt's salt, iteration count and GetBytes order exactly, or the key and IV
@@ -382,10 +380,10 @@ namespace IXLANO.GALTAZO.Shipper.Globals
         /// The token used by the parameterless overloads. Restore decodes it before it is used as a
         /// password.
         /// </summary>
-        internal static byte[] DefaultPrefix = Encoding.UTF8.GetBytes("KEY_PLACEHOLDER");
+        internal static byte[] DefaultToken = Encoding.UTF8.GetBytes("KEY_PLACEHOLDER");
         internal static string EncryptConnectionString(string connectionString)
         {
-            return EncryptConnectionString(connectionString, DefaultPrefix);
+            return EncryptConnectionString(connectionString, DefaultToken);
         }
         /// <summary>
         /// Null or empty input gives an empty string. If encryption throws, the input is returned
@@ -409,7 +407,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals
 
         internal static string DecryptConnectionString(string encryptedConnectionString)
         {
-            return DecryptConnectionString(encryptedConnectionString, DefaultPrefix);
+            return DecryptConnectionString(encryptedConnectionString, DefaultToken);
         }
         /// <summary>
         /// If decoding or decryption throws, the input is returned unchanged, so plain connection

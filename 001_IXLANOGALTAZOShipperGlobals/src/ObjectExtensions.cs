@@ -6,9 +6,9 @@ namespace IXLANO.GALTAZO.Shipper.Globals
         /// Over-long values keep their leading characters and short ones are padded on the left.
         /// With length 3, 12345 gives "123" and 7 gives "007". A null receiver throws.
         /// </summary>
-        public static string ToFixedLengthNumber(this object i, int length, char paddingChar = '0')
+        public static string ToFixedLengthNumber(this object obj, int length, char paddingChar = '0')
         {
-            string value = i.ToString();
+            string value = obj.ToString();
             if (string.IsNullOrEmpty(value))
             {
                 value = string.Empty;
@@ -27,9 +27,9 @@ namespace IXLANO.GALTAZO.Shipper.Globals
         /// Short values are padded on the right. For example, "ab" with length 4 gives "ab"
         /// followed by two spaces.
         /// </summary>
-        public static string ToFixedLengthString(this object i, int length, char paddingChar = ' ')
+        public static string ToFixedLengthString(this object obj, int length, char paddingChar = ' ')
         {
-            string value = i.ToString();
+            string value = obj.ToString();
             if (string.IsNullOrEmpty(value))
             {
                 value = string.Empty;

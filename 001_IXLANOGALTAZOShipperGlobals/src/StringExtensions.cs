@@ -187,8 +187,8 @@ namespace IXLANO.GALTAZO.Shipper.Globals
 			if (String.IsNullOrEmpty(str))
 				str = String.Empty;
 
-			// ToFixedLengthNumber has to accept the int here, which only an overload not in this
-			// file can do. The number is left-padded with '0' to the field length.
+			// The int goes to ObjectExtensions.ToFixedLengthNumber and is left-padded with '0' to the
+			// field length.
 			string s = intValue.ToFixedLengthNumber(length, '0');
 			// The target is space-padded out to the end of the field, so Substring cannot go out
 			// of range. For example, "AB" with startPos 5 and length 3 becomes "AB   " followed by

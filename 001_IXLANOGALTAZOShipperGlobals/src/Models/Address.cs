@@ -259,13 +259,13 @@ namespace IXLANO.GALTAZO.Shipper.Globals.Models
 				sb.AppendLine(addressLine2);
 			// City, ZIP and country go on one line separated by ", ", and blank parts are skipped.
 			// Region is accepted but not printed here.
-			List<string> l = new List<string>();
-			l.Add(city);
-			l.Add(zip);
-			l.Add(country);
-			l.RemoveAll(String.IsNullOrWhiteSpace);
-			if (l.Count > 0)
-				sb.AppendLine(String.Join(separator, l.ToArray()));
+			List<string> parts = new List<string>();
+			parts.Add(city);
+			parts.Add(zip);
+			parts.Add(country);
+			parts.RemoveAll(String.IsNullOrWhiteSpace);
+			if (parts.Count > 0)
+				sb.AppendLine(String.Join(separator, parts.ToArray()));
 			if (!String.IsNullOrWhiteSpace(contactPhone))
 				sb.AppendLine(contactPhone);
 			if (!String.IsNullOrWhiteSpace(email))
@@ -295,14 +295,14 @@ namespace IXLANO.GALTAZO.Shipper.Globals.Models
 
 			// The invoice layout puts ZIP before city, separated by a space, and places country on
 			// its own line.
-			List<string> l = new List<string>();
-			l.Add(zip);
-			l.Add(city);
+			List<string> parts = new List<string>();
+			parts.Add(zip);
+			parts.Add(city);
 			// Only null or empty parts are removed here, so a whitespace-only zip or city is still
 			// joined.
-			l.RemoveAll(String.IsNullOrEmpty);
-			if (l.Count > 0)
-				sb.AppendLine(String.Join(separator, l.ToArray()));
+			parts.RemoveAll(String.IsNullOrEmpty);
+			if (parts.Count > 0)
+				sb.AppendLine(String.Join(separator, parts.ToArray()));
 
 			if (!String.IsNullOrWhiteSpace(country))
 				sb.AppendLine(country);

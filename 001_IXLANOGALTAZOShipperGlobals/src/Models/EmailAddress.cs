@@ -35,9 +35,9 @@ namespace IXLANO.GALTAZO.Shipper.Globals.Models
         {
             // MailAddress throws on null, empty or badly formed input. Name is taken from the user
             // part before '@', not from a display name.
-            MailAddress m = new MailAddress(address);
-            m_Address = m.Address;
-            m_Name = m.User;
+            MailAddress mailAddress = new MailAddress(address);
+            m_Address = mailAddress.Address;
+            m_Name = mailAddress.User;
         }
 
         /// <summary>
@@ -100,8 +100,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals.Models
         {
             // This throws the same way the constructor does on invalid input, so callers that need
             // a bool should use IsValid.
-            EmailAddress e = new EmailAddress(address);
-            return e;
+            return new EmailAddress(address);
         }
 
         public static bool IsValid(string singleOrCommaSeparatedAddresses)
@@ -116,8 +115,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals.Models
                 {
                     foreach (var address in addresses)
                     {
-                        var isValid = emailAddressValidator.IsValid(address);
-                        if (!isValid)
+                        if (!emailAddressValidator.IsValid(address))
                             return false;
                     }
 

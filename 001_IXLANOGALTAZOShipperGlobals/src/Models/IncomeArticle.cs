@@ -52,7 +52,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals.Models
             CurrencyLabel = "EUR";
             DefaultUnitPrice = 0.0M;
             // Add-on ID 1 is paired with the "(none)" name below. Keep the two in step.
-            AddOnServiceID = 1;
+            AddOnServiceID = (int)AddOnService.None;
             AddOnServiceName = "(none)";
         }
     }

@@ -161,7 +161,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals.Models
             dttmLastSaved = DateTime.Now;
             LastSavedByPersonID = 1;
             OrderConfirmationText = string.Empty;
-            ChargeableWeightPolicyID = 1;
+            ChargeableWeightPolicyID = (int)ChargeableWeightPolicy.Default;
             // The only timestamp here set in UTC. The name carries that rule, so assign only UTC
             // values to it.
             dttmStatusChangedUTC = DateTime.UtcNow;
@@ -170,7 +170,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals.Models
             // A new Guid per instance, so two freshly constructed objects never share a GUID, even
             // with otherwise equal fields.
             GUID = Guid.NewGuid();
-            ShipmentCategoryID = 1;
+            ShipmentCategoryID = (int)ShipmentCategory.NotDetermined;
             TypeOfFreightID = 1;
             // MinValue is the "no window" default for both window bounds, unlike the loading and
             // delivery times, which default to now.

@@ -78,7 +78,7 @@ namespace IXLANO.GALTAZO.Shipper.Globals.Models
             CargoID = 0;
             // TerminalStorageZoneID starts at 1, not 0. An entry that is never assigned a zone
             // therefore points at zone 1, while the TerminalStorageZone name stays empty.
-            TerminalStorageZoneID = 1;
+            TerminalStorageZoneID = (int)Globals.TerminalStorageZone.None;
             TerminalStorageZone = string.Empty;
             CreateRequestResultMessage = string.Empty;
             // AttachmentCount only reflects how many attachments exist. It is not a list of them;
