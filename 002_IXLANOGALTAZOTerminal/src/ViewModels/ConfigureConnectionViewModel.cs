@@ -55,7 +55,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 // The current terminal is cleared before switching servers, even when the test
                 // later fails.
                 App.GlobalState.ClearCurrentTerminal();
-                var oldEndppoint = App.ApiEndpoint;
+                var oldEndpoint = App.ApiEndpoint;
                 try
                 {
                     App.ApiEndpoint = m_APIEndpoint;
@@ -71,21 +71,21 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                     }
                     else
                     {
-                        App.ApiEndpoint = oldEndppoint;
+                        App.ApiEndpoint = oldEndpoint;
                         DataStore.BuildApiClient();
                         ErrorMessage = "Connection Failed!";
                     }
-            }
-                catch (Exception Message)
-            {
+                }
+                catch (Exception ex)
+                {
                     // If the call throws, the old endpoint and client are put back as well, and
                     // the message is shown.
-                    App.ApiEndpoint = oldEndppoint;
+                    App.ApiEndpoint = oldEndpoint;
                     DataStore.BuildApiClient();
-                    ErrorMessage = Message.Message;
+                    ErrorMessage = ex.Message;
                 }
-            finally
-            {
+                finally
+                {
                     IsBusy = false;
                 }
             }

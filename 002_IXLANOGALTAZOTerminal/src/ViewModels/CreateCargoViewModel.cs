@@ -126,7 +126,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
         public System.Windows.Input.ICommand CreateNewCargoAndGenerateBarcodeCommand { get; }
         public System.Windows.Input.ICommand LoadDataCommand { get; }
         public System.Windows.Input.ICommand SaveCargoCommand { get; }
-        #endregion;
+        #endregion
 
         public CreateCargoViewModel()
         {
@@ -215,7 +215,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 GoodsGrossWeightValidatable.Value = result.GrossWeightKG.ToString();
                 GoodsCBMValidatable.Value = result.VolumeCBM.ToString();
                 GoodsLDMValidatable.Value = result.VolumeLDM.ToString();
-                IsDamaged = result.CargoCondition == IXLANO.GALTAZO.Shipper.Globals.CargoCondition.Damaged ? true : false;
+                IsDamaged = result.CargoCondition == IXLANO.GALTAZO.Shipper.Globals.CargoCondition.Damaged;
                 // The backing field is set and the change is raised by hand; if the unit list has
                 // not loaded yet, the selection stays null until the list selects this unit.
                 m_SelectedPackagingUnit = m_PackagingUnits.FirstOrDefault(X => X.Id == result.PackagingUnitID);

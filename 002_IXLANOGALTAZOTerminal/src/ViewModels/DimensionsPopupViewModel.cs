@@ -82,11 +82,11 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             IsBusy = true;
             // Each field is validated separately rather than short-circuited, so every invalid
             // field gets its message at once.
-            bool IsLengthValid = m_LengthValidatable.Validate();
-            bool IsWidthValid = m_WidthValidatable.Validate();
-            bool IsHeighValid = m_HeightValidatable.Validate();
+            bool isLengthValid = m_LengthValidatable.Validate();
+            bool isWidthValid = m_WidthValidatable.Validate();
+            bool isHeightValid = m_HeightValidatable.Validate();
 
-            if (IsLengthValid && IsWidthValid && IsHeighValid)
+            if (isLengthValid && isWidthValid && isHeightValid)
             {
                 Dimensions.Length = Convert.ToDouble(m_LengthValidatable.Value);
                 Dimensions.Width = Convert.ToDouble(m_WidthValidatable.Value);

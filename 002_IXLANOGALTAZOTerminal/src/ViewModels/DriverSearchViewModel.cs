@@ -137,10 +137,10 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
         }
 
         /// <summary>
-        /// proceedWithouDriver true skips driver selection, so DriverPersonID stays unset in the
+        /// proceedWithoutDriver true skips driver selection, so DriverPersonID stays unset in the
         /// request.
         /// </summary>
-        async Task ExecuteSelectDriverCommand(bool proceedWithouDriver = false)
+        async Task ExecuteSelectDriverCommand(bool proceedWithoutDriver = false)
         {
             if (IsBusy)
             {
@@ -157,7 +157,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 TerminalDepartureShippingOrderID = m_ShippingOrderID
             };
 
-            if (!proceedWithouDriver)
+            if (!proceedWithoutDriver)
             {
                 // Selecting with no driver chosen silently does nothing.
                 if (SelectedItem == null)
@@ -166,11 +166,11 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                     return; 
                 }
 
-                bool _selectDriverConfirm = await Application.Current.MainPage.DisplayAlert("Confirm",
+                bool confirm = await Application.Current.MainPage.DisplayAlert("Confirm",
                     $"Do you want to select {this.SelectedItem.FullName} as a driver?",
                     "Yes", "No");
 
-                if (_selectDriverConfirm)
+                if (confirm)
                 {
                     terminalDepartureGenerateShippingOrderRequest.DriverPersonID = this.SelectedItem.ID;
 

@@ -120,7 +120,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 int transactionID = SelectedItem.TerminalTransactionID;
                 string zoneName = SelectedItem.TerminalStorageZoneName;
                 bool confirm = false;
-                // Only InProgress and Pending can lead to the scanner; Completed and any other
+                // Only Open and Draft can lead to the scanner; Completed and any other
                 // status only show a message.
                 if(SelectedItem.TerminalTransactionStatus == IXLANO.GALTAZO.Shipper.Globals.TerminalTransactionStatus.Open)
                 {

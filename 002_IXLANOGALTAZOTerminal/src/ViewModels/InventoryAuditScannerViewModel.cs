@@ -8,6 +8,7 @@ using System.Windows.Input;
 using IXLANO.GALTAZO.Terminal.Interfaces;
 using IXLANO.GALTAZO.Terminal.Views;
 using IXLANO.GALTAZO.Shipper.Globals.Models;
+using TerminalStorageZone = IXLANO.GALTAZO.Shipper.Globals.Models.TerminalStorageZone;
 using IXLANO.GALTAZO.Shipper.Globals;
 using Xamarin.Forms;
 using System.Globalization;
@@ -263,11 +264,11 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 // A "StorageZone:" code completes the audit instead of being logged as a package.
                 // The text after the prefix must parse as an int (e.g. "StorageZone:12" gives 12);
                 // otherwise nothing happens beyond clearing the field.
-                if (ScannedBarcode.StartsWith("StorageZone:"))
+                if (ScannedBarcode.StartsWith(TerminalStorageZone.ZoneIdentifierPrefix))
                 {
                     if (IsResponsiblePerson)
                     {
-                        if (int.TryParse(ScannedBarcode.Substring("StorageZone:".Length), out int shipperSectorID))
+                        if (int.TryParse(ScannedBarcode.Substring(TerminalStorageZone.ZoneIdentifierPrefix.Length), out int storageZoneID))
                         {
                             // Completing with an empty scan list needs an explicit Yes; No leaves
                             // the audit open.
@@ -458,9 +459,9 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
                 InventoryAuditResponse response = await DataStore.ResetInventoryAuditTerminalTransactionAsync(inventoryAuditRequest);
                 
-                // Any status other than 999, or no answer, is reported as a failed reset; the page
+                // Any status other than Draft, or no answer, is reported as a failed reset; the page
                 // is popped either way.
-                if ((int?)response?.TerminalTransaction?.TerminalTransactionStatus == 999)
+                if (response?.TerminalTransaction?.TerminalTransactionStatus == TerminalTransactionStatus.Draft)
                 {
                     await Shell.Current.Navigation.PopAsync();
                 }
@@ -623,14 +624,14 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                     MemoryStream ms = new MemoryStream();
                     stream.CopyTo(ms);
                     stream.Dispose();
-                    byte[] TheImage = DependencyService.Get<IMediaService>().ResizeImage(ms.ToArray(), 800, 800);
+                    byte[] resizedImage = DependencyService.Get<IMediaService>().ResizeImage(ms.ToArray(), 800, 800);
 
 
                     TerminalTransactionScanLogEntryAttachment scanLogAttachement = new TerminalTransactionScanLogEntryAttachment
                     {
                         TerminalTransactionScanLogEntryID = ScanLogID,
                         FileName = photo.FileName,
-                        Content = TheImage
+                        Content = resizedImage
                     };
 
                     // The upload runs off the command, so IsBusy is released right away. The

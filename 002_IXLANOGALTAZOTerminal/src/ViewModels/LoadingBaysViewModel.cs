@@ -289,8 +289,8 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                             orderID = ShippingOrderList.First().ID;
 
                             // The prompt says "loading" for both unloading and loading bookings.
-                            bool boolValue = await Application.Current.MainPage.DisplayAlert("Confirm", $"Do you want to start a loading transaction for Booking {param.ID} on shipping order {orderID} ?", "Yes", "No");
-                            if (boolValue)
+                            bool confirm = await Application.Current.MainPage.DisplayAlert("Confirm", $"Do you want to start a loading transaction for Booking {param.ID} on shipping order {orderID} ?", "Yes", "No");
+                            if (confirm)
                             {
                                 await Shell.Current.GoToAsync($"{nameof(TerminalCheckInPage)}?orderid={orderID}&category={category}&resourceid={param.ID}");
                             }
@@ -344,8 +344,8 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
             // The ID comes from the command parameter and shadows the bookingID field used by the
             // picker flow.
-            bool boolValue = await Application.Current.MainPage.DisplayAlert("Confirm", $"Do you want to set the actual vehicle arrival time on booking {bookingID}?", "Yes", "No");
-            if (boolValue)
+            bool confirm = await Application.Current.MainPage.DisplayAlert("Confirm", $"Do you want to set the actual vehicle arrival time on booking {bookingID}?", "Yes", "No");
+            if (confirm)
             {
                 // Local device time is sent with Kind Unspecified, so no UTC offset goes with the
                 // value.
@@ -386,8 +386,8 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 return;
 
             IsBusy = true;
-            bool boolValue = await Application.Current.MainPage.DisplayAlert("Confirm", $"Do you want to set the actual vehicle departure time on booking {bookingID}?", "Yes", "No");
-            if (boolValue)
+            bool confirm = await Application.Current.MainPage.DisplayAlert("Confirm", $"Do you want to set the actual vehicle departure time on booking {bookingID}?", "Yes", "No");
+            if (confirm)
             {
                 DateTime actualDeparture = DateTime.SpecifyKind(DateTime.Now, DateTimeKind.Unspecified);
                 bool isTimeSet = false;
@@ -452,8 +452,8 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
         {
             if(m_SelectedOrder != null)
             {
-                bool boolValue = await Application.Current.MainPage.DisplayAlert("Confirm", $"Do you want to start a loading transaction for Booking {bookingID} on shipping order {m_SelectedOrder.ID} ?", "Yes", "No");
-                if (boolValue)
+                bool confirm = await Application.Current.MainPage.DisplayAlert("Confirm", $"Do you want to start a loading transaction for Booking {bookingID} on shipping order {m_SelectedOrder.ID} ?", "Yes", "No");
+                if (confirm)
                 {
                     await Shell.Current.GoToAsync($"{nameof(TerminalCheckInPage)}?orderid={m_SelectedOrder.ID}&category={category}&resourceid={bookingID}");
                 }

@@ -18,20 +18,19 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
         /// against this constant.
         /// </summary>
         const string EmptyErrorMessage = " ";
-        private bool m_AreCredentialsInvalid;
+        private bool m_AreCredentialsValid;
         private string m_ErrorMessage = EmptyErrorMessage;
         private string m_Username;
         private string m_Password;
 
 
         /// <summary>
-        /// Despite its name, the backing field holds the valid state. Setting it also clears the
-        /// error message.
+        /// Setting it also clears the error message.
         /// </summary>
         public bool AreCredentialsValid
         {
-            get { return m_AreCredentialsInvalid; }
-            set { ErrorMessage = EmptyErrorMessage; SetProperty(ref m_AreCredentialsInvalid, value); }
+            get { return m_AreCredentialsValid; }
+            set { ErrorMessage = EmptyErrorMessage; SetProperty(ref m_AreCredentialsValid, value); }
         }
 
         public string ErrorMessage
@@ -56,7 +55,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
         public string ApiEndpoint
         {
             get => App.ApiEndpoint;
-            set { AreCredentialsValid = false; ; SetProperty(ref App.ApiEndpoint, value); }
+            set { AreCredentialsValid = false; SetProperty(ref App.ApiEndpoint, value); }
         }
 
         public ICommand LogInCommand { get; }
@@ -72,7 +71,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             });
         }
 
-        public void UpdateApiEndpiontControls()
+        public void UpdateApiEndpointControls()
         {
             OnPropertyChanged(nameof(ApiEndpoint));
         }

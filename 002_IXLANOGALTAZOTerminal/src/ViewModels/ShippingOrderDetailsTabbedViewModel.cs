@@ -127,17 +127,17 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
             try
             {
-                TerminalShippingOrder orders = null;
+                TerminalShippingOrder shippingOrder = null;
 
                 // A transaction ID of zero or less is passed on as 0, so negative values never
                 // reach the data store.
                 if (m_TransactionID > 0)
                 {
-                    orders = await DataStore.GetTerminalShippingOrder(m_ShippingOrderID, m_TransactionID);
+                    shippingOrder = await DataStore.GetTerminalShippingOrder(m_ShippingOrderID, m_TransactionID);
                 }
                 else
                 {
-                    orders = await DataStore.GetTerminalShippingOrder(m_ShippingOrderID, 0);
+                    shippingOrder = await DataStore.GetTerminalShippingOrder(m_ShippingOrderID, 0);
                 }
 
                 // Both lists are cleared before the null check. A null result leaves them empty
@@ -145,12 +145,12 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                 Packages.Clear();
                 Shipments.Clear();
 
-                if (orders != null)
+                if (shippingOrder != null)
                 {
-                    ShippingOrder = orders;
+                    ShippingOrder = shippingOrder;
                     Title = string.Format("Order {0} Details", m_ShippingOrder.ID);
 
-                    foreach (ShippingOrderShipment item in orders.ShippingOrderShipments)
+                    foreach (ShippingOrderShipment item in shippingOrder.ShippingOrderShipments)
                     {
                         Shipments.Add(item);
 
@@ -227,7 +227,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
             IsBusy = true;
 
-            // The route is, for example, "TerminalCheckInPage?orderid=0&category=Arrival", since
+            // The route is, for example, "TerminalCheckInPage?orderid=0&category=TerminalEntry", since
             // the enum value is formatted by its name.
             await Shell.Current.GoToAsync(string.Format("{0}?orderid={1}&category={2}", nameof(TerminalCheckInPage), 0, TerminalTransactionCategory.TerminalEntry));
 

@@ -152,8 +152,8 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
                     // The upload runs on its own thread, so this command returns and clears IsBusy
                     // without waiting. The outcome is reported only by a toast.
-                    Thread OperateLongTask = new Thread(() => UploadAttachmentShowToast(request));
-                    OperateLongTask.Start();
+                    Thread uploadThread = new Thread(() => UploadAttachmentShowToast(request));
+                    uploadThread.Start();
                 }
             }
             else

@@ -1,3 +1,4 @@
+using TerminalStorageZone = IXLANO.GALTAZO.Shipper.Globals.Models.TerminalStorageZone;
 using IXLANO.GALTAZO.Terminal.Interfaces;
 using IXLANO.GALTAZO.Terminal.Views;
 using System;
@@ -100,7 +101,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             {
                 // Codes starting with "StorageZone:" are rejected here with a vibration and an
                 // alert instead of being looked up.
-                if (ScannedBarcode.StartsWith("StorageZone:")) //Zone
+                if (ScannedBarcode.StartsWith(TerminalStorageZone.ZoneIdentifierPrefix)) //Zone
                 {                    
                     Vibrate();
                     await Application.Current.MainPage.DisplayAlert("Error", "Scanning zone identifier not supported in current context!", "OK");

@@ -347,9 +347,9 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             {
                 // A barcode with the "StorageZone:" prefix is a zone label. It is never sent as a
                 // package barcode and is used only to commit the transaction to that zone.
-                if (this.ScannedBarcode.StartsWith("StorageZone:"))
+                if (this.ScannedBarcode.StartsWith(TerminalStorageZone.ZoneIdentifierPrefix))
                 {
-                    // A zone scan commits only in a ShippingTransfer transaction that already has
+                    // A zone scan commits only in a TerminalZoneTransfer transaction that already has
                     // at least one entry in the buffer. Anywhere else the device vibrates and
                     // shows an error.
                     if (m_TerminalTransaction.TerminalTransactionCategory == TerminalTransactionCategory.TerminalZoneTransfer && this.BarcodeBuffer.Count() > 0)
@@ -359,7 +359,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                             // The text after the prefix must parse as an int, for example
                             // "StorageZone:12" gives zone 12. If it does not parse, the scan is
                             // dropped without any message.
-                            if (int.TryParse(this.ScannedBarcode.Substring("StorageZone:".Length), out int storageZoneID))
+                            if (int.TryParse(this.ScannedBarcode.Substring(TerminalStorageZone.ZoneIdentifierPrefix.Length), out int storageZoneID))
                             {                                
                                 TerminalTransactionCommitResponse commitResponse = await this.CommitTerminalTransaction(storageZoneID);
                                 if (commitResponse.IsCommitted)

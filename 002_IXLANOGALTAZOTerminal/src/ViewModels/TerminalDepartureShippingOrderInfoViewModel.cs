@@ -64,7 +64,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
         {
             // A terminal ID of 1 or below counts as no terminal selected and shows the warning;
             // only IDs of 2 and above hide it.
-            IsErrorMessageVisible = App.GlobalState.CurrentTerminalID > 1 ? false : true;
+            IsErrorMessageVisible = App.GlobalState.CurrentTerminalID <= 1;
         }
         async Task ExecuteLoadOrdersCommandAsync()
         {

@@ -9,7 +9,6 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Essentials;
@@ -250,9 +249,9 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             {
                 TerminalTransaction = TransactionResponse;
 
-                foreach (TerminalTransactionScanLogEntry withBlock in TerminalTransaction.ScanLog)
+                foreach (TerminalTransactionScanLogEntry logEntry in TerminalTransaction.ScanLog)
                 {
-                    BarcodeBuffer.Add(withBlock);
+                    BarcodeBuffer.Add(logEntry);
                 }
                 UpdateBufferInfo();
                 UpdateModeInfo();
@@ -287,7 +286,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             {
                 // The prefix check is case-sensitive. A zone label commits the whole transaction
                 // instead of adding a scan.
-                if (ScannedBarcode.StartsWith("StorageZone:"))
+                if (ScannedBarcode.StartsWith(TerminalStorageZone.ZoneIdentifierPrefix))
                 {
                     // The user can scan a storage zone barcode. This barcode has encoded the storage zone ID.
                     // Just do the whole transaction at this point and transfer the cargo into this storage zone.
@@ -297,7 +296,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                         // The zone ID follows the prefix, e.g. "StorageZone:42" gives 42. If the
                         // rest is not an integer, nothing is committed and no alert is shown, but
                         // the scanned barcode is still cleared below.
-                        if (int.TryParse(ScannedBarcode.Substring("StorageZone:".Length), out int storageZoneID))
+                        if (int.TryParse(ScannedBarcode.Substring(TerminalStorageZone.ZoneIdentifierPrefix.Length), out int storageZoneID))
                         {
                             TerminalTransactionCommitResponse response = await CommitTerminalTransaction(storageZoneID);
 
@@ -375,9 +374,9 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                                 Vibrate();
 
                             }
-                            foreach (TerminalTransactionScanLogEntry withBlock in m_TerminalTransaction.ScanLog)
+                            foreach (TerminalTransactionScanLogEntry logEntry in m_TerminalTransaction.ScanLog)
                             {
-                                BarcodeBuffer.Add(withBlock);
+                                BarcodeBuffer.Add(logEntry);
                             }
 
                             UpdateBufferInfo();
@@ -471,9 +470,9 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             {
                 // Confirmation is asked only when scans exist; an empty transaction is dropped
                 // without a prompt.
-                bool a = await Application.Current.MainPage.DisplayAlert("Cancel", "Are you sure you want to cancel the transaction? The transaction will be dropped", "Yes", "No");
+                bool answer = await Application.Current.MainPage.DisplayAlert("Cancel", "Are you sure you want to cancel the transaction? The transaction will be dropped", "Yes", "No");
 
-                if (a == false)
+                if (answer == false)
                 {
                     IsBusy = false;
                     return;
@@ -575,7 +574,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
         /// If the argument is omitted, StorageZoneID is 0. Zero or a negative value falls back to
         /// SelectedStorageZone, which must then be set.
         /// </summary>
-        public async Task<TerminalTransactionCommitResponse> CommitTerminalTransaction([Optional()] int StorageZoneID)
+        public async Task<TerminalTransactionCommitResponse> CommitTerminalTransaction(int StorageZoneID = 0)
         {
             TerminalTransactionCommitRequest transactionCommitReq = new TerminalTransactionCommitRequest() { TerminalTransactionID = TerminalTransaction.ID };
 
@@ -611,9 +610,9 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
             if (zoneslist != null)
             {
                 TerminalStorageZoneList.Clear();
-                foreach (TerminalStorageZone withBlock in zoneslist)
+                foreach (TerminalStorageZone storageZone in zoneslist)
                 {
-                    TerminalStorageZoneList.Add(withBlock);
+                    TerminalStorageZoneList.Add(storageZone);
                 }
             }
 

@@ -54,7 +54,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
 
             viewModel.ClearErrorMessage();
 
-            viewModel.UpdateApiEndpiontControls();
+            viewModel.UpdateApiEndpointControls();
 
             if (string.IsNullOrWhiteSpace(viewModel.ApiEndpoint))
             {

@@ -7,6 +7,7 @@ using IXLANO.GALTAZO.Terminal.Models;
 using IXLANO.GALTAZO.Terminal.Interfaces;
 using IXLANO.GALTAZO.Shipper.Globals;
 using IXLANO.GALTAZO.Shipper.Globals.Models;
+using TerminalStorageZone = IXLANO.GALTAZO.Shipper.Globals.Models.TerminalStorageZone;
 
 namespace IXLANO.GALTAZO.Terminal.Views
 {
@@ -244,7 +245,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
                     // Zone barcodes look like "StorageZone:<id>". For example, "StorageZone:12" gives
                     // id 12, which must match an ID in TerminalStorageZoneList. A non-numeric suffix
                     // is treated as an unknown barcode.
-                    if (scannedBarcode.StartsWith("StorageZone:") && int.TryParse(scannedBarcode.Substring("StorageZone:".Length), out int storageZoneID))
+                    if (scannedBarcode.StartsWith(TerminalStorageZone.ZoneIdentifierPrefix) && int.TryParse(scannedBarcode.Substring(TerminalStorageZone.ZoneIdentifierPrefix.Length), out int storageZoneID))
                     {
                         var SelectedZone = m_ViewModel.TerminalStorageZoneList.FirstOrDefault(x => x.ID == storageZoneID);
                         if (SelectedZone != null)
