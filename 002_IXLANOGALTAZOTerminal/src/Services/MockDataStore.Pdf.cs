@@ -146,8 +146,8 @@ namespace IXLANO.GALTAZO.Terminal.Services
                 }
                 content.Append("ET");
 
-                int pageNumber = objects.Count + 1;
-                objects.Add(string.Format(CultureInfo.InvariantCulture, "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 {0} {1}] /Resources << /Font << /F1 3 0 R /F2 4 0 R >> >> /Contents {2} 0 R >>", width, height, pageNumber + 1));
+                int pageObjectNumber = objects.Count + 1;
+                objects.Add(string.Format(CultureInfo.InvariantCulture, "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 {0} {1}] /Resources << /Font << /F1 3 0 R /F2 4 0 R >> >> /Contents {2} 0 R >>", width, height, pageObjectNumber + 1));
                 objects.Add(string.Format(CultureInfo.InvariantCulture, "<< /Length {0} >>\nstream\n{1}\nendstream", Latin1Bytes(content.ToString()).Length, content));
             }
 

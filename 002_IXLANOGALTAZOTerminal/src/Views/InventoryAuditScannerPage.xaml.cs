@@ -108,9 +108,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
                 // Scanner data may carry CR/LF terminators; they are stripped so buffered barcodes
                 // match typed ones.
                 barcode.Data = barcode.Data.Replace("\r", string.Empty).Replace("\n", string.Empty);
-                var barcodeText = barcode.Data;
-
-                m_ViewModel.ScannedBarcode = barcodeText;
+                m_ViewModel.ScannedBarcode = barcode.Data;
                 // Raising Completed sends scanned codes down the same path as a typed entry, so both
                 // are buffered in one place.
                 barcodeEntry.SendCompleted();
@@ -163,11 +161,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
                     prompt = "You have not scanned any barcodes! Are you sure you want to complete the transaction?";
                 }
 
-                bool commit = false;
-
-                commit = await DisplayAlert("Commit", prompt, "Yes", "No");
-
-                if (commit)
+                if (await DisplayAlert("Commit", prompt, "Yes", "No"))
                 {
                     //  Call view model method 
                     TerminalTransactionCommitResponse response = await m_ViewModel.CommitTerminalTransaction();

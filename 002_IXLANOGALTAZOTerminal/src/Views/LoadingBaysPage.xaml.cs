@@ -36,11 +36,11 @@ namespace IXLANO.GALTAZO.Terminal.Views
         private void ShippingOrderPicker_SelectedIndexChanged(object sender, EventArgs e)
         {
             Picker picker = sender as Picker;
-            ShippingOrderInfo shipment = picker.SelectedItem as ShippingOrderInfo;
+            ShippingOrderInfo shippingOrder = picker.SelectedItem as ShippingOrderInfo;
 
             // SelectedItem is null when the selection is cleared, so no order page opens then.
-            if (shipment != null)
-                ((LoadingBaysViewModel)BindingContext).ShippingOrderSelectedCommand.Execute(shipment.ID);
+            if (shippingOrder != null)
+                ((LoadingBaysViewModel)BindingContext).ShippingOrderSelectedCommand.Execute(shippingOrder.ID);
         }
 
         // Accelerator command from IXLANO-Terminal (ESP32) devices available
@@ -56,7 +56,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
                 TerminalLoadingBay bayDetails = (BindingContext as LoadingBaysViewModel).TerminalLoadingBays.FirstOrDefault(m => m.ID == loadingBay);
                 // Find returns null when no bay has this ID, which leaves the picker with no
                 // selection.
-                StorageZonePicker.SelectedItem = bayDetails;
+                LoadingBayPicker.SelectedItem = bayDetails;
             };
 
             m_ViewModel = new LoadingBaysViewModel();

@@ -14,7 +14,7 @@ namespace IXLANO.GALTAZO.Terminal.Views {
 
             var resources = new ResourceDictionary();
             this.Resources = resources;
-            resources.Add("TerminalTransactionCategoryConverter", new global::IXLANO.GALTAZO.Terminal.Converters.TerminalTransactionCategoryConverter());
+            resources.Add("TerminalTransactionCategoryConverter", new Converters.TerminalTransactionCategoryConverter());
             this.SetBinding(Page.TitleProperty, new Binding("Title"));
             Shell.SetNavBarIsVisible(this, true);
             Shell.SetTabBarIsVisible(this, false);

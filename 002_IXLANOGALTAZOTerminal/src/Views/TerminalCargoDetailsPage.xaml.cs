@@ -30,7 +30,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
 
                 ti_Photos.IconImageSource = new FontImageSource
                 {
-                    FontFamily = Xamarin.Forms.Application.Current.Resources["FontAwesomeSolid"] as OnPlatform<string>,
+                    FontFamily = Application.Current.Resources["FontAwesomeSolid"] as OnPlatform<string>,
                     Glyph = "\uF030",
                     Size = 25
                 };
@@ -41,18 +41,18 @@ namespace IXLANO.GALTAZO.Terminal.Views
 
                 this.ToolbarItems.Add(ti_Photos);
 
-                ToolbarItem ti_PlusNewCargo = new ToolbarItem();
+                ToolbarItem ti_EditCargo = new ToolbarItem();
 
-                ti_PlusNewCargo.IconImageSource = new FontImageSource
+                ti_EditCargo.IconImageSource = new FontImageSource
                 {
-                    FontFamily = Xamarin.Forms.Application.Current.Resources["FontAwesomeSolid"] as OnPlatform<string>,
+                    FontFamily = Application.Current.Resources["FontAwesomeSolid"] as OnPlatform<string>,
                     Glyph = "\uF044",
                     Size = 25
                 };
 
-                ti_PlusNewCargo.Command = m_ViewModel.OpenCargoCreatePageCommand;
+                ti_EditCargo.Command = m_ViewModel.OpenCargoCreatePageCommand;
 
-                this.ToolbarItems.Add(ti_PlusNewCargo);
+                this.ToolbarItems.Add(ti_EditCargo);
             }
         }
 

@@ -92,9 +92,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
                 // manual entry would produce.
                 barcode.Data = barcode.Data.Replace("\r", string.Empty).Replace("\n", string.Empty);
             
-                string Barcode = barcode.Data;
-
-                m_ViewModel.ScannedBarcode = Barcode;
+                m_ViewModel.ScannedBarcode = barcode.Data;
 
                 // Routes scanner input through the same Completed handler as manual entry, so both
                 // share one path into the view model.

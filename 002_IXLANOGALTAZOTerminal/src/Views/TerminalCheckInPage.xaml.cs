@@ -97,7 +97,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
             // Enum.Parse throws if the "category" query value is missing or is not a
             // TerminalTransactionCategory name, so the page needs that value on every navigation.
             m_ViewModel.TransactionCategory = (TerminalTransactionCategory)Enum.Parse(typeof(TerminalTransactionCategory), TransactionCategory);
-            var materialIcons = Application.Current.Resources["FontAwesomeSolid"] as OnPlatform<string>;
+            var iconFont = Application.Current.Resources["FontAwesomeSolid"] as OnPlatform<string>;
 
             //Setup depending on TransactionCategory
             //Check In
@@ -123,7 +123,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
                     {
                         IconImageSource = new FontImageSource()
                         {
-                            FontFamily = materialIcons,
+                            FontFamily = iconFont,
                             Glyph = "\uf067",
                             Size = 20,
                         },
@@ -138,7 +138,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
                 {
                     IconImageSource = new FontImageSource()
                     {
-                        FontFamily = materialIcons,
+                        FontFamily = iconFont,
                         Glyph = "\uf00b",
                         Size = 20,
                     },
@@ -280,8 +280,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
                     m_ViewModel.ScannedBarcode = string.Empty;
                     var barcode = new Barcode(a_status.Data, a_status.BarcodeType);
                     barcode.Data = barcode.Data.Replace("\r", string.Empty).Replace("\n", string.Empty);
-                    var scannedBarcode = barcode.Data;
-                    m_ViewModel.ScannedBarcode = scannedBarcode;
+                    m_ViewModel.ScannedBarcode = barcode.Data;
                     // Goes through the entry's Completed handler, so scanned and typed codes follow
                     // the same path.
                     barcodeEntry.SendCompleted();

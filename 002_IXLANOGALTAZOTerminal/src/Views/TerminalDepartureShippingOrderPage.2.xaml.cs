@@ -52,7 +52,6 @@ namespace IXLANO.GALTAZO.Terminal.Views {
             resources.Add("IntToListInfoSymbolConverter", symbolConverter);
 
             SetBinding(Page.TitleProperty, new Binding("Title"));
-            Resources = resources;
 
             rootLayout.SetAppThemeColor(VisualElement.BackgroundColorProperty,
                 (Color)Application.Current.Resources["BackgroundColorLight"],

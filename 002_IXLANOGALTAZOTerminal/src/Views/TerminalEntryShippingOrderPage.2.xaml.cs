@@ -79,7 +79,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
             {
                 VerticalItemSpacing = 15
             };
-            OrdersCollectionView.ItemTemplate = new DataTemplate(LoadDataTemplate);
+            OrdersCollectionView.ItemTemplate = new DataTemplate(LoadShippingOrderTemplate);
 
             var emptyView = new StackLayout();
             emptyView.Children.Add(new Label

@@ -9,7 +9,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
         /// once per created card, so theme and color keys must already exist when the list first
         /// renders.
         /// </summary>
-        object LoadDataTemplate()
+        object LoadShippingOrderTemplate()
         {
             var swipeItem = new SwipeItemView
             {

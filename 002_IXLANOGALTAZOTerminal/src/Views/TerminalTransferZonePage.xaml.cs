@@ -126,8 +126,7 @@ namespace IXLANO.GALTAZO.Terminal.Views
                 // Strips carriage returns and line feeds that the scanner may append, so only the bare
                 // code is stored and sent.
                 barcode.Data = barcode.Data.Replace("\r", string.Empty).Replace("\n", string.Empty);
-                var data = barcode.Data;
-                m_ViewModel.ScannedBarcode = data;
+                m_ViewModel.ScannedBarcode = barcode.Data;
                 // Raises the entry's Completed event. A scan then reaches the buffer through
                 // BarcodeEntry_Completed, the same path as typed input.
                 barcodeEntry.SendCompleted();

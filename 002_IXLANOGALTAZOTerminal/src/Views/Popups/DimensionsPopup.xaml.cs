@@ -1,12 +1,14 @@
 using System;
 using IXLANO.GALTAZO.Terminal.Models;
 using IXLANO.GALTAZO.Terminal.ViewModels;
+using Xamarin.CommunityToolkit.UI.Views;
+using Xamarin.Forms.Xaml;
 
 namespace IXLANO.GALTAZO.Terminal.Views.Popups
 {
-[global::Xamarin.Forms.Xaml.XamlCompilation(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-public partial class DimensionsPopup : global::Xamarin.CommunityToolkit.UI.Views.Popup<global::IXLANO.GALTAZO.Terminal.Models.Dimensions> {
-	private ViewModels.DimensionsPopupViewModel m_ViewModel;
+[XamlCompilation(XamlCompilationOptions.Compile)]
+public partial class DimensionsPopup : Popup<Dimensions> {
+	private DimensionsPopupViewModel m_ViewModel;
 	public DimensionsPopup(Dimensions dimensions)
 	{
 		InitializeComponent();
