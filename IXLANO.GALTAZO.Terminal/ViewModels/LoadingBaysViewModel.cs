@@ -258,8 +258,8 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
                     {
                         int orderID = 0;
 
-                        // Unloading maps to an Arrival transaction and Loading maps to a Departure
-                        // one; any other type is refused.
+                        // TerminalEntry maps to an entry transaction and TerminalDeparture to a
+                        // departure one; any other type is refused.
                         if (param.ResourceAllocationType == ResourceAllocationType.TerminalEntry)
                         {
                             category = TerminalTransactionCategory.TerminalEntry;

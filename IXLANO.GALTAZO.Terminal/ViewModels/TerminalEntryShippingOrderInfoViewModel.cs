@@ -9,7 +9,7 @@ using Xamarin.Forms;
 namespace IXLANO.GALTAZO.Terminal.ViewModels
 {
     /// <summary>
-    /// View model for the arriving list: same flow as departures, but check-in uses the Arrival
+    /// View model for the arriving list: same flow as departures, but check-in uses the TerminalEntry
     /// category and never joins by transaction ID alone.
     /// </summary>
     public class TerminalEntryShippingOrderInfoViewModel : BaseViewModel

@@ -59,7 +59,7 @@ namespace IXLANO.GALTAZO.Terminal.ViewModels
 
 
         // Read only property to derive the number of 
-        // added shipping orders in the BarcodeBuffer
+        // scan log entries in the BarcodeBuffer
         public int BarcodeCount
         {
             get { return BarcodeBuffer.Count(); }
